@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SleepMineState : BaseMineState
+{
+    public SleepMineState(Mine context) : base(context)
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class UITeaching : WindowDialog
+{
+    #region inspector
+
+    [SerializeField]
+    Image image;
+
+    #endregion
+
+    short indexActiveSprite = 0;
+
+    protected override void Start()
+    {
+        base.Start();
+        // The first sprite is loaded here and then loaded again by ShowNextImage, which leaves the
+        // index at 1.
+        image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
+
+        // The game stays paused for the whole tutorial. Only the exit button unpauses it.
+        PauseManager.IsPaused = true;
+        ShowNextImage();
+    }
+
+    public void ShowNextImage()
+    {
+        //если просмотрено все изображения скрываем данный диалог
+        if (indexActiveSprite == ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl].Length) IsShow = false;
+
+        if (indexActiveSprite < ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl].Length)
+            image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
+
+        indexActiveSprite++;
+    }
+
+    void OnClickButtonExit()
+    {
+        PauseManager.IsPaused = false;
+        IsShow = false;
+    }
+}
