@@ -1,4 +1,3 @@
-using ApplicationManager;
 using UnityEngine;
 
 public class AI_Tower_EnergyGenerator : AI_Tower
@@ -19,7 +18,7 @@ public class AI_Tower_EnergyGenerator : AI_Tower
         if (Time.time - waintAttack > timeLastShot)
         {
             //Если идет волна
-            if (ApplicationManager.ApplicationManager.Instance.SceneSpawnSystemManager.CurrentSpawnSystem.IsSpawnStarted)
+            if (ApplicationManager.Instance.SceneSpawnSystemManager.CurrentSpawnSystem.IsSpawnStarted)
             {
                 PlayAnimationAttack();
                 timeLastShot = Time.time;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mines;
 
 /// <summary>
 /// Mine state that flies at a target, speeding up each frame, and detonates on arrival.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Fenbevio;
-using UnityEngine.PostProcessing;
 
 
 

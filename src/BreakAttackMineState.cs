@@ -1,5 +1,4 @@
 using UnityEngine;
-using Mines;
 
 /// <summary>
 /// Mine state that flies back to its start position at constant speed, then sleeps there.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Mines;
 
 /// <summary>
 /// Final mine state: it spawns the explosion, kills every enemy in the radius, and removes the mine

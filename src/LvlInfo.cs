@@ -220,7 +220,7 @@ public static class DigMetods
     /// <summary>
     /// Переворачивает значение оси, для симметрии в разных системах координат
     /// </summary>
-    public static float Upend(float value, float maxValue)
+    public static float Upend(float value, float maxValue = 1f)
     {
         return (maxValue - value);
     }
@@ -519,7 +519,7 @@ public static class DigMetods
     }
     #endregion check TimeScale
 
-    public static TimeSpan SecondsToTimeSpan(float _seconds)
+    public static TimeSpan SecondsToTimeSpan(this float _seconds)
     {
         int h, m, s;
         // Fractions are dropped, so 3725.9 seconds gives 1 h, 2 min, 5 s.

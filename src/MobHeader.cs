@@ -1,5 +1,4 @@
 using UnityEngine;
-using Fenbevio;
 using UnityEngine.UI;
 using System.Timers;
 

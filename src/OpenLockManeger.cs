@@ -653,9 +653,9 @@ public class OpenLockManeger : MonoBehaviour
     private static Dictionary<DefenderObject.DefendSystem, string> keysDefendSystems =
         new Dictionary<DefenderObject.DefendSystem, string>()
         {
-            {DefenderObject.DefendSystem.mine,"DefendSystemMine"},
-            {DefenderObject.DefendSystem.blowBall,"DefendSystemDrone"},
-            {DefenderObject.DefendSystem.Hp,"DefendSystemAddHp"}
+            {DefenderObject.DefendSystem.mines,"DefendSystemMine"},
+            {DefenderObject.DefendSystem.drone,"DefendSystemDrone"},
+            {DefenderObject.DefendSystem.addHp,"DefendSystemAddHp"}
         };
 
 

@@ -200,9 +200,9 @@ public static class ResourceLoader
 
     public static readonly Dictionary<DefenderObject.DefendSystem,string> Defenders = new Dictionary<DefenderObject.DefendSystem, string>()
     {
-        {DefenderObject.DefendSystem.Drone,     "DefenceSystems/Drone/DefenceDrone" },
-        {DefenderObject.DefendSystem.Mine,      "DefenceSystems/Mines/MineSystems" },
-        {DefenderObject.DefendSystem.ShieldHP,  "DefenceSystems/AddHp/MainTowerShield" },
+        {DefenderObject.DefendSystem.drone,     "DefenceSystems/Drone/DefenceDrone" },
+        {DefenderObject.DefendSystem.mines,      "DefenceSystems/Mines/MineSystems" },
+        {DefenderObject.DefendSystem.addHp,  "DefenceSystems/AddHp/MainTowerShield" },
     };
 
     /// <summary>

@@ -17,7 +17,7 @@ public class UITeaching : WindowDialog
         base.Start();
         // The first sprite is loaded here and then loaded again by ShowNextImage, which leaves the
         // index at 1.
-        image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
+        image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
 
         // The game stays paused for the whole tutorial. Only the exit button unpauses it.
         PauseManager.IsPaused = true;
@@ -27,10 +27,10 @@ public class UITeaching : WindowDialog
     public void ShowNextImage()
     {
         //если просмотрено все изображения скрываем данный диалог
-        if (indexActiveSprite == ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl].Length) IsShow = false;
+        if (indexActiveSprite == ResourceLoader.TutorialSprites[(int)ApplicationManager.CurrentPlayingBattleLvl].Length) IsShow = false;
 
-        if (indexActiveSprite < ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl].Length)
-            image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
+        if (indexActiveSprite < ResourceLoader.TutorialSprites[(int)ApplicationManager.CurrentPlayingBattleLvl].Length)
+            image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
 
         indexActiveSprite++;
     }

@@ -1,6 +1,3 @@
-using Facebook.Scripts;
-using L;
-using StartIO;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
