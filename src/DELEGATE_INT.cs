@@ -1,0 +1,2 @@
+// The game's event type with one int.
+public delegate void DELEGATE_INT(int value);

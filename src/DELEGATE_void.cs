@@ -1,0 +1,2 @@
+// The game's parameterless event type.
+public delegate void DELEGATE_void();
