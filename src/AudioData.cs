@@ -124,13 +124,9 @@ public class AudioData : MonoBehaviour
 
     private static void LoadAudioOptions()
     {
-        if (PlayerPrefs.HasKey(keyVolumeSound))
-            volumeSound = PlayerPrefs.GetFloat(keyVolumeSound);
-        if (PlayerPrefs.HasKey(keyVolumeMusic))
-            volumeMusic = PlayerPrefs.GetFloat(keyVolumeMusic);
-        if (PlayerPrefs.HasKey(keyEnableSound))
-            enableSound = PlayerPrefs.GetInt(keyEnableSound) != 0;
-        if (PlayerPrefs.HasKey(keyEnableMusic))
-            enableMusic = PlayerPrefs.GetInt(keyEnableMusic) != 0;
+        volumeSound = PlayerPrefs.GetFloat(keyVolumeSound, 1f);
+        volumeMusic = PlayerPrefs.GetFloat(keyVolumeMusic, 1f);
+        enableSound = PlayerPrefs.GetInt(keyEnableSound, 1) != 0;
+        enableMusic = PlayerPrefs.GetInt(keyEnableMusic, 1) != 0;
     }
 }
