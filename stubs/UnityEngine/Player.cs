@@ -4,7 +4,8 @@
 //   p.Start();                                     // loads build scene 0 and runs one frame
 //   string shown = p.Do("click PlayButton");       // runs one command, returns what it printed
 //   p.Quit();                                      // OnApplicationQuit, everything destroyed, PlayerPrefs saved
-// Commands: click NAME, set NAME VALUE (NAME in quotes if it has spaces), tap NAME, key KEY, wait SECONDS, screen, quit. NAME is an active object's
+// Commands: click NAME, set NAME VALUE (NAME in quotes if it has spaces), tap NAME, key KEY, wait SECONDS, screen, quit; the
+// inspector's: menu NAME ITEM (a component's context-menu item), field NAME COMPONENT FIELD VALUE. NAME is an active object's
 // name (a trailing "(Clone)" may be left out) or a path "A/B/C" of names up its parents; when several match, the last
 // one (the topmost) is used.
 using System;
@@ -12,6 +13,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using UnityEngine.EventSystems;
@@ -82,7 +84,14 @@ namespace UnityEngine
                     case "wait": Wait(arg); break;
                     case "screen": Screen(); break;
                     case "quit": return Quit();
-                    default: Print("error: unknown command '" + verb + "' (click, set, tap, key, wait, screen, quit)"); break;
+                    case "menu": { var (n, item) = NameAndRest(arg); Menu(n, item); break; }
+                    case "field":
+                        var (on, rest) = NameAndRest(arg);
+                        var f = rest.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+                        if (f.Length < 2) throw new FormatException("field takes: field NAME COMPONENT FIELD VALUE");
+                        Field(on, f[0], f[1], f.Length > 2 ? f[2] : "");
+                        break;
+                    default: Print("error: unknown command '" + verb + "' (click, set, tap, key, wait, screen, quit, menu, field)"); break;
                 }
             }
             catch (Exception e) { Print("error: " + e.Message); }
@@ -205,6 +214,45 @@ namespace UnityEngine
                 Frame();
                 done += Time.timeScale > 0 ? Time.deltaTime : Time.unscaledDeltaTime;
             }
+        }
+
+        // The inspector's context menu: the [ContextMenu] item (spaces not counted twice) of a component on the object.
+        void Menu(string name, string item)
+        {
+            var go = Find(name);
+            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            string Norm(string x) => string.Join(" ", x.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
+            foreach (var c in go.m_Components)
+                for (var t = c.GetType(); t != null && t != typeof(Object); t = t.BaseType)
+                    foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (m.GetParameters().Length == 0 && m.GetCustomAttributes<ContextMenu>().Any(a => Norm(a.menuItem) == Norm(item)))
+                        {
+                            Print("ran " + c.GetType().Name + " \"" + item + "\" on " + name);
+                            Engine.Call(c, m, null);
+                            Frame();
+                            return;
+                        }
+            Print("error: no context-menu item '" + item + "' on '" + name + "'");
+        }
+
+        // The inspector's edit of a serialized field: VALUE as in a prefab file, or plain text.
+        void Field(string name, string component, string field, string value)
+        {
+            var go = Find(name);
+            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var t = Prefabs.ResolveType(component);
+            var c = t == null ? null : go.GetComponent(t);
+            if (c == null) { Print("error: '" + name + "' has no " + component); return; }
+            Prefabs.SetField(c, field, value);
+            Print("set " + name + " " + component + "." + field + " " + value);
+            Frame();
+        }
+
+        static (string, string) NameAndRest(string arg)
+        {
+            int end = arg.StartsWith("\"") ? arg.IndexOf('"', 1) : arg.IndexOf(' ');
+            if (end < 0) throw new FormatException("a name and more are needed (a name with spaces in quotes)");
+            return (arg.Substring(0, end).Trim('"'), arg.Substring(end + 1).Trim());
         }
 
         // The scene, then each active root with UI under it: the objects holding Text/Button/Toggle/Slider/Scrollbar/

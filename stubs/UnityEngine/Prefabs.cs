@@ -305,6 +305,17 @@ namespace UnityEngine
             }
         }
 
+        // The inspector's edit of one field (the player's "field"): a value as in a prefab file, or plain text; refs inside the object's root.
+        internal static void SetField(Component comp, string field, string value)
+        {
+            bool json = FindField(comp.GetType(), field)?.FieldType != typeof(string) || value.StartsWith("\"");
+            try { if (json) JsonDocument.Parse(value, s_Json).Dispose(); } catch (JsonException) { json = false; }
+            var root = comp.m_GameObject.m_Transform;
+            while (root.m_Parent != null) root = root.m_Parent;
+            using var doc = JsonDocument.Parse("{" + JsonSerializer.Serialize(field) + ": " + (json ? value : JsonSerializer.Serialize(value)) + "}", s_Json);
+            SetFields(comp, doc.RootElement, new Ctx { Source = "field", Root = root.m_GameObject }, PathOf(comp.m_GameObject) + " " + comp.GetType().Name);
+        }
+
         static object Value(JsonElement v, Type t, object current, Ctx ctx, string where)
         {
             try
