@@ -130,9 +130,7 @@ public class UiViralityWindow : WindowDialog, ITranslatable
         FaceBookPost.LinkCaption = "Join the game";
         FaceBookPost.LinkDescription = text;
 
-        // The picture is indexed by OpenLockManeger.i.currentLevel, not by the level used for the
-        // texts, and is not bounds-checked.
-        FaceBookPost.referenceToPicture = referencesToPictures[OpenLockManeger.i.currentLevel];
+        FaceBookPost.referenceToPicture = referencesToPictures[ApplicationManager.CurrentPlayingBattleLvl];
 
         FaceBookPost.i.CallFBPost();
     }
@@ -160,11 +158,14 @@ public class UiViralityWindow : WindowDialog, ITranslatable
         {
             // считаем бонус - номер уровня, умноженный на коэффициент сложности
             int immunitValue = (ApplicationManager.CurrentPlayingBattleLvl + 1) * (byte)ApplicationManager.SelectedGameMode;
-            Debug.Log("Money.i.currentRevard = " + Money.i.currentRevard + " immunitValue = " + immunitValue);
             // начисляем его игроку.
-            Money.i.currentRevard += immunitValue;
             Profile.donateMoney += immunitValue;
-            Debug.Log("Money.i.currentRevard = " + Money.i.currentRevard);
+            if (Money.i != null)
+            {
+                Debug.Log("Money.i.currentRevard = " + Money.i.currentRevard + " immunitValue = " + immunitValue);
+                Money.i.currentRevard += immunitValue;
+                Debug.Log("Money.i.currentRevard = " + Money.i.currentRevard);
+            }
         }
         
         Debug.Log("typeFB = " + type);

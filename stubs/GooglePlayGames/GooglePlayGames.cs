@@ -1,12 +1,14 @@
 // Stand-in for the Google Play Games plugin (0.9.11): PlayGamesPlatform.Activate installs a platform that behaves like
-// Unity's local one behind Social, plus the SDK types the plugin copies in src/GooglePlayGames/ need.
+// Unity's local one behind Social and shows its leaderboard UI on the screen, plus the SDK types the plugin copies in
+// src/GooglePlayGames/ need.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform : Local
+    public class PlayGamesPlatform : Local, ISocialPlatform
     {
         static PlayGamesPlatform instance;
 
@@ -19,6 +21,20 @@ namespace GooglePlayGames
         {
             Social.Active = Instance;
             return Instance;
+        }
+
+        /// <summary>Logged as Local does, and shown as an overlay: a row per leaderboard with its best score; a click closes it.</summary>
+        public new void ShowLeaderboardUI()
+        {
+            base.ShowLeaderboardUI();
+            var ui = new GameObject("Leaderboards");
+            ui.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(() => UnityEngine.Object.Destroy(ui));
+            foreach (var board in ReportedScores.OrderBy(kv => kv.Key, StringComparer.Ordinal))
+            {
+                var row = new GameObject(board.Key);
+                row.transform.SetParent(ui.transform);
+                row.AddComponent<UnityEngine.UI.Text>().text = board.Value.Max().ToString();
+            }
         }
     }
 }

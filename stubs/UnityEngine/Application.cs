@@ -85,8 +85,8 @@ namespace UnityEngine
 
         public static void OpenURL(string url) => Debug.Log("Application.OpenURL: " + url);
         public static void Quit() => Debug.Log("Application.Quit: ignored in the editor");
-        public static void CaptureScreenshot(string filename) => Debug.Log("Application.CaptureScreenshot: " + filename);
-        public static void CaptureScreenshot(string filename, int superSize) => CaptureScreenshot(filename);
+        public static void CaptureScreenshot(string filename) => CaptureScreenshot(filename, 1);
+        public static void CaptureScreenshot(string filename, int superSize) => Screenshot.Write(filename, Math.Max(1, superSize));
 
         internal static void Reset()
         {

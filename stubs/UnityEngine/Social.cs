@@ -58,8 +58,9 @@ namespace UnityEngine.SocialPlatforms
         public static readonly Dictionary<string, List<long>> ReportedScores = new Dictionary<string, List<long>>();
         public static readonly Dictionary<string, double> ReportedProgress = new Dictionary<string, double>();
 
-        readonly LocalUser user = new LocalUser();
+        readonly LocalUser user;
         protected virtual string PlatformName => "Local";
+        public Local() { user = new LocalUser(this); }
 
         public ILocalUser localUser => user;
 
@@ -91,6 +92,8 @@ namespace UnityEngine.SocialPlatforms
 
         class LocalUser : ILocalUser
         {
+            readonly Local platform;
+            public LocalUser(Local platform) { this.platform = platform; }
             public string userName => "Player";
             public string id => "1000";
             public bool isFriend => false;
@@ -101,6 +104,7 @@ namespace UnityEngine.SocialPlatforms
             public void Authenticate(Action<bool> callback)
             {
                 authenticated = true;
+                Debug.Log(platform.PlatformName + ": " + userName + " signed in");
                 callback?.Invoke(true);
             }
         }
