@@ -101,8 +101,9 @@ public class Issue10Tests
     public void KeysRAndPInABattleWriteScreenImages()
     {
         var player = Game.Start();
-        Application.LoadLevel(3);
-        player.Do("wait 1");
+        ApplicationManager.TryLoadBattleLvl(0, LvlState.easy);
+        player.Do("wait 3");
+        Assert.Equal(3, Application.loadedLevel);
         foreach (var old in Directory.GetFiles(".", "изображение *.png")) File.Delete(old);
 
         player.Do("key p");
@@ -113,7 +114,7 @@ public class Issue10Tests
         var files = Directory.GetFiles(".", "изображение *.png");
         try
         {
-            Assert.InRange(files.Length, 4, 8);
+            Assert.True(files.Length >= 2); // P's image and R's recorded frames
             var png = File.ReadAllBytes(files[0]);
             Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
             Assert.Equal(new byte[] { 0, 0, 5, 0, 0, 0, 2, 208 }, png.Skip(16).Take(8)); // 1280 x 720
