@@ -95,8 +95,8 @@ public class InfiniteModeMenuController : WindowDialog
     {
         int idx = _buttonList.IndexOf(button);
 
-        // Buttons not in the list are ignored.
-        if (idx == -1)
+        // Buttons not in the list, and locked levels, are ignored.
+        if (idx == -1 || button.Locked)
         {
             return;
         }
