@@ -17,7 +17,7 @@ public class TestConsole : MonoBehaviour
         Profile.OpenAllContent();
     }
 
-    // OpenLockManeger lives only in the scenes of the maps and battles.
+    // OpenLockManeger lives only in the scenes of the maps and battles; the upgrades are kept there.
     public void UnlockedAll()
     {
         if (OpenLockManeger.i != null)
@@ -26,6 +26,8 @@ public class TestConsole : MonoBehaviour
 
     public void PurchaseAllUpgrades()
     {
+        if (OpenLockManeger.i == null)
+            return;
         foreach (DefenderObject.DefendSystem system in Enum.GetValues(typeof(DefenderObject.DefendSystem)))
             DefenderObject.PurchaseAllUpgrades(system);
     }
