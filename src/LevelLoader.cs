@@ -35,6 +35,7 @@ public class LevelLoader : MonoBehaviour
     private float minTimeLoading = 2;
 
     private AsyncOperation loadingProgress;
+    private IUIProgrress loadingScreen;
     private float previeValueProgress;
     private float currentProgress
     {
@@ -72,6 +73,7 @@ public class LevelLoader : MonoBehaviour
             previeValueProgress = currentProgress;
             if (OnChangeProgress != null)
                 OnChangeProgress(currentProgress);
+            loadingScreen.progress = currentProgress;
 
             // The completion event and the InLoading reset need a listener. Without one, InLoading
             // stays true until OnLevelWasLoaded.
@@ -116,6 +118,7 @@ public class LevelLoader : MonoBehaviour
     private void Load(int number)
     {
         timeStartLoad = Time.time;
+        loadingScreen = ApplicationManager.Instance.UIManager.ShowScreen<UILevelLoader>();
 
         if (OnStartLoad != null)
             OnStartLoad();

@@ -131,11 +131,16 @@ public class Issue5Tests
         LevelLoader.TryLoad(15);
         Assert.True(LevelLoader.InLoading);
         Assert.Equal(1, Application.loadedLevel);
+        var loader = UnityEngine.Object.FindObjectOfType<UILevelLoader>();
+        var tip = loader.GetComponentInChildren<UnityEngine.UI.Text>().text;
+        Assert.Contains(tip, UITranslate.TranslateGroup(TranslateType.Loading));
+        Assert.Contains("Tip \"" + tip + "\"", player.Do("screen"));
         player.Do("wait 1");
         Assert.Equal(15, Application.loadedLevel);
         Assert.False(LevelLoader.InLoading);
         Assert.NotEmpty(progress);
         Assert.True(progress.SequenceEqual(progress.OrderBy(p => p)) && progress[0] > 0);
+        Assert.Equal(progress.Last() / 0.9f, loader.fillingImage.fillAmount, 3);
 
         LevelLoader.TryLoad(Application.levelCount);
         player.Do("wait 1");
