@@ -77,6 +77,7 @@ public class Issue5Tests
         Assert.Contains("scene 2 \"InfiniteLevelMap\"", map);
         Assert.Contains("Immunits \"50\"", map);
         Assert.Equal(12, Count(map, "Frags \"0\""));
+        Profile.donateMoney = 0; // the balance is static: later tests start from none
     }
 
     [Fact]
