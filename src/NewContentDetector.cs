@@ -12,11 +12,12 @@ using System.Collections.Generic;
         readonly List<NewContenData> allNewContents = new List<NewContenData>();
   
         /// <summary>
-        /// Each call adds another set of handlers and rescans, appending duplicates. Pair every
-        /// call with UnInit.
+        /// Subscribes to the scene's lock manager and rescans; what was queued before is dropped,
+        /// as the scan finds again whatever is still unseen.
         /// </summary>
         public void Reinit()
         {
+            allNewContents.Clear();
             OpenLockManeger.i.ChangeLockedSpellWithIndex += OnChangedSpellsAvailability;
             OpenLockManeger.i.ChangeLockedTowerWithIndex += OnChangedTowerAvailability;
             OpenLockManeger.i.ChangeLockedMonsterWithIndex += OnChangedMonsterAvailability;
@@ -85,11 +86,11 @@ using System.Collections.Generic;
         }
 
         /// <summary>
-        /// Nothing checks for duplicates, so an index found by the scan and then raised by an
-        /// unlock event is queued twice.
+        /// An item already queued is not queued again.
         /// </summary>
         private void AddNewContent(ContentType type, int index)
         {
+            if (allNewContents.Exists(c => c.ContentType == type && c.IndexInStaticBaseInformation == index)) return;
             var content = new NewContenData(type, index);
             allNewContents.Add(content);
             

@@ -1,5 +1,8 @@
+using AppStore;
+
 /// <summary>
-/// Ends the task when a restored product is reported.
+/// Asks the store to restore purchases and ends when it reports a restored product or answers
+/// that it has restored all it had.
 /// </summary>
 public class RestorePurchaseShopTask : BasePurchaseTask
 {
@@ -7,7 +10,25 @@ public class RestorePurchaseShopTask : BasePurchaseTask
     {
     }
 
+    public override void StartTask()
+    {
+        Store.PurchaseRestored += OnRestoredPurchased;
+        Store.RestoreFinished += OnRestoreFinished;
+        Store.RestorePurchases();
+    }
+
+    public override void UnInit()
+    {
+        Store.PurchaseRestored -= OnRestoredPurchased;
+        Store.RestoreFinished -= OnRestoreFinished;
+    }
+
     private void OnRestoredPurchased(string productId)
+    {
+        FireEndEvent();
+    }
+
+    private void OnRestoreFinished(int restoredCount)
     {
         FireEndEvent();
     }

@@ -41,6 +41,31 @@ public class StaticBaseInformation : MonoBehaviour
         instance = this;
     }
 
+    private void OnEnable()
+    {
+        UITranslate.LanguageChanged += Translate;
+    }
+
+    private void OnDisable()
+    {
+        UITranslate.LanguageChanged -= Translate;
+    }
+
+    /// <summary>
+    /// Names and descriptions in the current language, by sbi from the translation groups.
+    /// </summary>
+    private void Translate()
+    {
+        for (int q = 0; q < towers.Count; q++)
+            towers[q].Translate(UITranslate.Translate(q, TranslateType.Towers), UITranslate.Translate(q, TranslateType.TowersDescription));
+        for (int q = 0; q < spells.Count; q++)
+            spells[q].Translate(UITranslate.Translate(q, TranslateType.Spells), UITranslate.Translate(q, TranslateType.SpellsDescription));
+        for (int q = 0; q < monsters.Count; q++)
+            monsters[q].Translate(UITranslate.Translate(q, TranslateType.Monsters), UITranslate.Translate(q, TranslateType.MonstersDescription));
+        for (int q = 0; q < DefenceCount; q++)
+            GetDefenceSbiInfo(q).Translate(UITranslate.Translate(q, TranslateType.Defenders), UITranslate.Translate(q, TranslateType.DefendersDescription));
+    }
+
     #region towers
 
     /// <summary>

@@ -11,9 +11,9 @@ public class UIAddImunitsWindow : WindowDialog
     /// </summary>
     public void BuyClick()
     {
-        // Opens the shop on tab 0; pauseControl is cleared before hiding so the close does not
-        // touch the pause.
-        ApplicationManager.Instance.UIManager.ShowScreen<UIShop>().ChangeActiveTab(0);
+        // Opens the shop, whose Start shows tab 0; pauseControl is cleared before hiding so the
+        // close does not touch the pause.
+        ApplicationManager.Instance.UIManager.ShowScreen<UIShop>();
         pauseControl = false;
         IsShow = false;
         FlurryManager.AddImmunitsConfirmClick();

@@ -242,7 +242,7 @@ public class UIShop : WindowDialog, ITranslatable
 
     public void OnClickRestorePurchase()
     {
-        
+        SetTask(new RestorePurchaseShopTask(this));
     }
     private void OnClickRemoveEnergyConverted()
     {

@@ -19,7 +19,8 @@ public class UITeaching : WindowDialog
         // index at 1.
         image.sprite = Resources.Load<Sprite>(ResourceLoader.TutorialSprites[(int)ApplicationManager.CurrentPlayingBattleLvl][indexActiveSprite]);
 
-        // The game stays paused for the whole tutorial. Only the exit button unpauses it.
+        // The game stays paused for the whole tutorial; closing it, by the exit button or after the
+        // last image, unpauses it.
         PauseManager.IsPaused = true;
         ShowNextImage();
     }
@@ -35,7 +36,7 @@ public class UITeaching : WindowDialog
         indexActiveSprite++;
     }
 
-    void OnClickButtonExit()
+    public void OnClickButtonExit()
     {
         PauseManager.IsPaused = false;
         IsShow = false;

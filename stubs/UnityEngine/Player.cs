@@ -7,7 +7,7 @@
 // Commands: click NAME, set NAME VALUE (NAME in quotes if it has spaces), tap NAME, key KEY, wait SECONDS, screen, quit; the
 // inspector's: menu NAME ITEM (a component's context-menu item), field NAME COMPONENT FIELD VALUE. NAME is an active object's
 // name (a trailing "(Clone)" may be left out) or a path "A/B/C" of names up its parents; when several match, the last
-// one (the topmost) is used.
+// one (the topmost) is used, or with NAME#N the N-th (from 1).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -139,6 +139,8 @@ namespace UnityEngine
                 if (!s.enabled || !s.IsInteractable()) { Print(name + ": not interactable"); return; }
                 Print("clicked " + name);
                 Guard(() => { if (button != null) button.onClick.Invoke(); else toggle.isOn = !toggle.isOn; });
+                // As the event system does, the object's other click handlers get the click too.
+                foreach (var h in go.GetComponents<IPointerClickHandler>()) if (!(h is Selectable)) Guard(() => h.OnPointerClick(new PointerEventData(EventSystem.current)));
             }
             else
             {
@@ -282,7 +284,7 @@ namespace UnityEngine
                     case Button _: facets.Add(usable ? "[button]" : "[button, off]"); break;
                     case Toggle t: facets.Add("[toggle " + (t.isOn ? "on" : "off") + (usable ? "]" : ", off]")); break;
                     case Slider sl: facets.Add("[slider " + Num(sl.value) + (usable ? "]" : ", off]")); break;
-                    case Scrollbar sb: facets.Add("[scrollbar " + Num(sb.value) + (usable ? "]" : ", off]")); break;
+                    case Scrollbar sb: facets.Add("[scrollbar " + Num(sb.value) + " size " + Num(sb.size) + (usable ? "]" : ", off]")); break;
                     case InputField f: facets.Add("[input \"" + f.text + "\"" + (usable ? "]" : ", off]")); break;
                 }
             }
@@ -296,14 +298,17 @@ namespace UnityEngine
 
         // ---- helpers ----
         // The active object by name or by a path of names up its parents; the last match (drawn on top) wins.
+        // "NAME#N" picks the N-th match (from 1, in the order drawn) instead.
         public GameObject Find(string nameOrPath)
         {
+            int hash = nameOrPath.LastIndexOf('#'), nth = 0, seen = 0;
+            if (hash > 0 && int.TryParse(nameOrPath.Substring(hash + 1), out nth)) nameOrPath = nameOrPath.Substring(0, hash);
             var parts = nameOrPath.Trim().Trim('/').Split('/');
             GameObject found = null;
             void Walk(GameObject go)
             {
                 if (!go.activeInHierarchy) return;
-                if (Matches(go, parts.Length - 1)) found = go;
+                if (Matches(go, parts.Length - 1) && (nth <= 0 || ++seen == nth)) found = go;
                 foreach (var ch in go.m_Transform.m_Children) Walk(ch.m_GameObject);
             }
             bool Matches(GameObject go, int i)
