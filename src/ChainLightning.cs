@@ -55,6 +55,10 @@ public class ChainLightning : MonoBehaviour {
 			}
 		}
 	}
+	void DestroyThis(){
+		Destroy (gameObject);
+	}
+
 	public void SetTarget(GameObject Ltarget){
 		target = Ltarget;
 	}
@@ -67,7 +71,7 @@ public class ChainLightning : MonoBehaviour {
 	}
 
 	GameObject FindNearestTarget(GameObject oldTarget){
-		GameObject[] enemies = GameObject.FindGameObjectsWithTag("enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag(EnumTargetsTag.A_Enemy.ToString());
 		if (enemies.Length == 0)
 			return null;
 		
