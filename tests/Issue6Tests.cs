@@ -4,15 +4,24 @@ using Xunit;
 // The battle: waves, monsters, towers on pods, energy.
 public class Issue6Tests
 {
-    // Level 1 in easy mode, replayed so that no tutorial comes first.
+    // Level 1, replayed so that no tutorial comes first.
     static Player Battle(LvlState mode = LvlState.easy)
     {
         var player = Game.Start();
-        LevelSaver.Set(0, LvlState.medium);
+        // Statics left by the battles of earlier tests in this process.
+        AI_Enemy.listEnemyInScene.Clear();
+        AI_Tower.Towers.Clear();
+        Profile.donateMoney = 0;
+        LevelSaver.Set(0, LvlState.hard);
         ApplicationManager.TryLoadBattleLvl(0, mode);
         player.Do("wait 1");
         return player;
     }
+
+    static BuildingArea Pod(string name) => GameObject.Find(name).GetComponent<BuildingArea>();
+
+    static AI_Enemy Monster(int sbi, float x, float z) =>
+        ((GameObject)Object.Instantiate(StaticBaseInformation.instance.monsters[sbi].prefabMonster, new Vector3(x, 0, z), Quaternion.identity)).GetComponentInChildren<AI_Enemy>();
 
     [Fact]
     public void TheStartButtonSendsMonstersThatWalkTheirRouteAndHurtTheMainTower()
@@ -28,5 +37,182 @@ public class Issue6Tests
 
         player.Do("wait 30");
         Assert.True(DefenderObject.HP < 100f);
+    }
+
+    [Fact]
+    public void EnergyStartsWithTheModeAndGrowsOnlyWhileTheWavesRun()
+    {
+        var player = Battle(LvlState.hard);
+        Assert.Contains("Energy \"90\"", player.Do("screen"));
+        player.Do("wait 5");
+        Assert.Equal(90, Money.i.Value);
+
+        player.Do("click Start");
+        player.Do("wait 5");
+        Assert.True(Money.i.Value > 90);
+        Assert.Contains("Energy \"" + Money.i.Value + "\"", player.Do("screen"));
+    }
+
+    [Fact]
+    public void TappingAPodBuildsATowerForItsEnergyAndTooLittleEnergyIsRefused()
+    {
+        var player = Battle();
+        player.Do("tap Pod1");
+        Assert.Contains("Laser [button]\n    Cost \"40\"", player.Do("screen"));
+        player.Do("click Laser");
+        player.Do("click Laser");
+        Assert.Equal(70, Money.i.Value);
+        Assert.Equal(TowerType.lazer, Pod("Pod1").CurrTowerState.Value.Key);
+
+        player.Do("wait 1");
+        player.Do("tap Pod2");
+        player.Do("click Laser");
+        player.Do("click Laser");
+        player.Do("wait 1");
+        player.Do("tap Pod3");
+        Assert.Contains("Laser: not interactable", player.Do("click Laser"));
+        Assert.Equal(30, Money.i.Value);
+        Assert.Null(Pod("Pod3").CurrTowerState);
+    }
+
+    [Fact]
+    public void UpgradingPaysTheDifferenceAndSellingRefundsEightyPercent()
+    {
+        var player = Battle();
+        player.Do("tap Pod1");
+        player.Do("click Laser");
+        player.Do("click Laser");
+        player.Do("wait 1");
+
+        player.Do("tap Pod1");
+        Assert.Contains("Upgrade [button]\n    Cost \"60\"\n  Sell [button]\n    Cost \"32\"", player.Do("screen"));
+        player.Do("click Upgrade");
+        player.Do("click Upgrade");
+        Assert.Equal(10, Money.i.Value);
+        Assert.Equal(1, Pod("Pod1").CurrTowerState.Value.Value);
+        Assert.NotNull(Pod("Pod1").nowTowerStay);
+
+        player.Do("wait 1");
+        player.Do("tap Pod1");
+        player.Do("click Sell");
+        player.Do("click Sell");
+        Assert.Equal(90, Money.i.Value);
+        Assert.Null(Pod("Pod1").CurrTowerState);
+    }
+
+    [Fact]
+    public void ALockedTowerIsBoughtWithCurrencyInTheBattle()
+    {
+        var player = Battle();
+        Profile.donateMoney = 50;
+        player.Do("tap Pod1");
+        player.Do("click Fire");
+        player.Do("click Fire");
+        var shown = player.Do("screen");
+        Assert.Contains("Title \"Flamethrower\"", shown);
+        Assert.Contains("Price \"10\"", shown);
+
+        player.Do("click Confirm");
+        Assert.Equal(40, Profile.donateMoney);
+        Assert.Equal(110, Money.i.Value);
+        Assert.Equal(TowerType.fire, Pod("Pod1").CurrTowerState.Value.Key);
+        Assert.True(OpenLockManeger.TestLockTower(1));
+    }
+
+    [Fact]
+    public void ATowerOnAPodKillsMonsters()
+    {
+        var player = Battle();
+        int kills = 0;
+        System.Action killed = () => kills++;
+        AI_Enemy.EnemyKilled += killed;
+        try
+        {
+            Pod("Pod3").Build(TowerType.lazer);
+            player.Do("click Start");
+            player.Do("wait 20");
+            Assert.True(kills > 0);
+        }
+        finally { AI_Enemy.EnemyKilled -= killed; }
+    }
+
+    [Fact]
+    public void TheEnergyGeneratorEarnsWhileTheWavesRun()
+    {
+        var player = Battle();
+        player.Do("tap Pod2");
+        player.Do("click Generator");
+        player.Do("click Generator");
+        player.Do("wait 5");
+        Assert.Equal(60, Money.i.Value);
+
+        player.Do("click Start");
+        player.Do("wait 10");
+        // The mode's income alone gives 20 in 10 seconds; the generator adds 5 every 5 seconds.
+        Assert.True(Money.i.Value >= 60 + 20 + 10);
+    }
+
+    [Fact]
+    public void KeysMoveTheCameraAndItIsPulledBackOverTheField()
+    {
+        var player = Battle();
+        var camera = Camera.main.transform;
+        float x = camera.position.x;
+        player.Do("key d");
+        Assert.True(camera.position.x > x);
+
+        camera.position = new Vector3(60, 20, -14);
+        player.Do("wait 1");
+        Assert.True(camera.position.x < 60);
+    }
+
+    // Rules
+
+    [Fact]
+    public void ATowerHitsTheMonsterFurthestAlongItsRouteWithinRangeOnlyAndItsHeaderShowsIt()
+    {
+        var player = Battle();
+        Pod("Pod1").Build(TowerType.lazer);   // at (-5, 0, 4), range 6, picks the first
+        var near = Monster(0, -5, 8);          // next point: the second of route A
+        var ahead = Monster(0, -3, 0);         // near the route's end
+        var away = Monster(0, -16, 8);         // out of range
+        player.Do("wait 1.5");
+
+        Assert.True(ahead.damageReceiver.HP < ahead.damageReceiver.startHP);
+        // The monster's header shows what is left of its health.
+        Assert.Equal(ahead.damageReceiver.coeff_HP, ahead.GetComponentInChildren<HpBar>().transform.Find("Value").localScale.x, 3);
+        Assert.Equal(near.damageReceiver.startHP, near.damageReceiver.HP);
+        Assert.Equal(away.damageReceiver.startHP, away.damageReceiver.HP);
+    }
+
+    [Fact]
+    public void AnAreaHitIsCutByDefenceAndLowersIt()
+    {
+        var player = Battle();
+        OpenLockManeger.UnlockTower(3);
+        var glove = Monster(3, -5, 7);         // defence 30
+        player.Do("wait 0.1");
+        Pod("Pod1").Build(TowerType.emi);      // damage 6, lowers defence by 30% for 3 s
+        player.Do("wait 0.1");
+
+        Assert.Equal(100f - 6f * 0.7f, glove.damageReceiver.HP, 3);
+        Assert.Equal(21f, glove.damageReceiver.precentDefence, 3);
+        Pod("Pod1").Sale();
+        player.Do("wait 4");
+        Assert.Equal(30f, glove.damageReceiver.precentDefence, 3);
+    }
+
+    [Fact]
+    public void WaveMonstersHaveTheirHealthScaledByEnergyWaveAndMode()
+    {
+        foreach (var (mode, complexity) in new[] { (LvlState.easy, 0.005f), (LvlState.hard, 0.009f) })
+        {
+            var player = Battle(mode);
+            player.Do("click Start");
+            while (Object.FindObjectsOfType<AI_Enemy>().Length == 0)
+                player.Do("wait 0.03");
+            var hp = Object.FindObjectOfType<DamageReceiver>().HP;
+            Assert.Equal(60f * (1 + Money.i.AllResourceInScene) * complexity, hp, 2);
+        }
     }
 }
