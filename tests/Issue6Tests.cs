@@ -186,6 +186,22 @@ public class Issue6Tests
     }
 
     [Fact]
+    public void ABuffedTowerHitsHarderUntilTheBuffEnds()
+    {
+        var player = Battle();
+        Pod("Pod1").Build(TowerType.lazer);   // damage 10, one hit a second
+        player.Do("wait 0.1");
+        var tower = Pod("Pod1").nowTowerStay.GetComponentInChildren<AI_Tower>();
+        tower.ApplyBaff(0.5f, 50);
+        var ameba = Monster(0, -3, 0);         // defence 0
+        player.Do("wait 0.1");
+        Assert.Equal(85f, ameba.damageReceiver.HP, 3);
+
+        player.Do("wait 1.1");
+        Assert.Equal(75f, ameba.damageReceiver.HP, 3);
+    }
+
+    [Fact]
     public void AnAreaHitIsCutByDefenceAndLowersIt()
     {
         var player = Battle();
