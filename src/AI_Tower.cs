@@ -50,9 +50,6 @@ public class AI_Tower : MonoBehaviour
     [SerializeField]
     private GameObject projectile;
 
-    [SerializeField]
-    private Transform firePoint;
-
     protected Animation cachedAnimation;
 
     [SerializeField]
@@ -84,8 +81,6 @@ public class AI_Tower : MonoBehaviour
         info = StaticBaseInformation.instance.towers[idInStaticBaseInformation];
         speedAttack = info.speedAttack;
         cachedAnimation = GetComponent<Animation>();
-        if (firePoint == null)
-            firePoint = transform;
         SetupImpacts(gameObject);
     }
 
@@ -166,7 +161,7 @@ public class AI_Tower : MonoBehaviour
             return;
         }
 
-        GameObject shot = Instantiate(projectile, firePoint.position, firePoint.rotation) as GameObject;
+        GameObject shot = Instantiate(projectile, transform.position, transform.rotation) as GameObject;
         SetupImpacts(shot);
         I_Projectile bullet = shot.GetComponent<I_Projectile>();
         if (bullet != null)
