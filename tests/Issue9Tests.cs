@@ -35,10 +35,10 @@ public class Issue9Tests
     {
         var player = MapShop(30);
         Assert.Contains("Immunits \"30\"", player.Do("screen"));
-        // Tower items come in upgrade chains: laser's three, then the flamer.
+        // Tower items come in upgrade chains: laser's three, then the flamethrower.
         player.Do("click Towers/WikiItem#4");
         var item = player.Do("screen");
-        Assert.Contains("Title \"Flamer\"", item);
+        Assert.Contains("Title \"Flamethrower\"", item);
         Assert.Contains("Price \"10\"", item);
         // Its preview model stands in the scene's hint stage while it is chosen.
         Assert.NotNull(GameObject.Find("demoTower 1(Clone)"));
@@ -176,7 +176,7 @@ public class Issue9Tests
     public void NewContentIsAnnouncedOnceAndOpensTheWikiOnIt()
     {
         var player = Battle();
-        // A new profile has seen nothing: the towers always open (laser, generator) are new.
+        // A new profile has seen nothing: the towers open on level 1 (laser, laser II, generator) are new.
         player.Do("click NewContent");
         player.Do("wait 1");
         var wiki = player.Do("screen");
@@ -185,6 +185,8 @@ public class Issue9Tests
 
         var detector = ApplicationManager.Instance.NewContentDetector;
         var next = detector.GetContentForDemonstrate();
+        Assert.Equal((ContentType.Tower, 4), (next.ContentType, next.IndexInStaticBaseInformation));
+        next = detector.GetContentForDemonstrate();
         Assert.Equal((ContentType.Tower, 12), (next.ContentType, next.IndexInStaticBaseInformation));
         // An unlock raised again while its item is queued, or a rescan (a new battle) while it
         // waits, queues nothing twice.
