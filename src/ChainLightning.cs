@@ -55,6 +55,10 @@ public class ChainLightning : MonoBehaviour {
 			}
 		}
 	}
+	void DestroyThis(){
+		Destroy (gameObject);
+	}
+
 	public void SetTarget(GameObject Ltarget){
 		target = Ltarget;
 	}

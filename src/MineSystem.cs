@@ -43,8 +43,7 @@ public class MineSystem : MonoBehaviour, IDefendSystem
         // of the current level.
         enemyDetector = new MinesEnemyDetector(DefenderObject.i.Tower, cachedMinesSystemInfo.MinesActivateRadius);
 
-        // The coroutine is started by name; the extra argument is not used by FindEnemy.
-        this.StartCoroutine("FindEnemy", this);
+        this.StartCoroutine("FindEnemy");
     }
 
     private void InstatiateNewMines()

@@ -43,6 +43,8 @@ namespace UnityEngine
             public float value = 1f;
             public float length = 1f;
             public bool loop;
+            /// <summary>Animation event at the clip's end: the method sent to the object when a trigger-entered state ends.</summary>
+            public string onEnd = "";
         }
 
         public List<State> states = new List<State>();
@@ -105,6 +107,7 @@ namespace UnityEngine
                 return;
             }
             if (current >= 0 && timed && (states[current].loop || Normalized(states[current]) < 1f)) return;
+            string ended = current >= 0 && timed ? states[current].onEnd : "";
             int next = -1;
             for (int i = 0; i < states.Count; i++)
             {
@@ -113,7 +116,10 @@ namespace UnityEngine
                 if (Math.Abs(GetFloat(s.parameter) - s.value) < 1e-4f) { next = i; break; }
             }
             if (next != current || timed) Enter(next, false);
+            if (!string.IsNullOrEmpty(ended)) SendMessage(ended);
         }
+
+        void Update() => Evaluate();
     }
 
     public sealed class AnimationClip : Object
