@@ -13,8 +13,12 @@ public class Issue7Tests
         var player = Game.Start();
         foreach (var key in ownedSystems)
             PlayerPrefs.SetInt(key, 0);
-        // The tower keeps the bought levels for the whole process; a new profile starts empty.
-        typeof(DefenderObject).GetField("_defSysUpgradeState", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        // The tower keeps the bought levels and its listeners for the whole process, and the
+        // objects of an earlier test's game are never destroyed: a new game starts clean.
+        foreach (var f in typeof(DefenderObject).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+            if (f.Name == "_defSysUpgradeState" || typeof(System.Delegate).IsAssignableFrom(f.FieldType))
+                f.SetValue(null, null);
+        AI_Enemy.listEnemyInScene.Clear();
         LevelSaver.Set(0, LvlState.medium);
         ApplicationManager.TryLoadBattleLvl(0, LvlState.easy);
         player.Do("wait 1");
@@ -75,5 +79,50 @@ public class Issue7Tests
         Assert.True(shield == null);
         Assert.False(DefenderObject.GetActiveState(DefenderObject.DefendSystem.addHp));
         Assert.True(DefenderObject.HP < 100f);
+    }
+
+    [Fact]
+    public void MinesOnTheRoutesFlyAtTheFirstMonstersNearTheTowerAndBlowThemUp()
+    {
+        var player = Battle("DefendSystemMine");
+        player.Do("click Start");
+        player.Do("tap MainTower");
+        player.Do("click Mines");
+        player.Do("click Mines");
+        player.Do("wait 1");
+        var mines = Object.FindObjectsOfType<Mine>();
+        Assert.Equal(2, mines.Length);
+        player.Do("wait 20");
+        Assert.Equal(0, BattleStatistic.LastKilledEnemy);
+        Assert.True(DefenderObject.GetActiveState(DefenderObject.DefendSystem.mines));
+
+        player.Do("wait 12");
+        Assert.Equal(2, BattleStatistic.LastKilledEnemy);
+        Assert.Empty(Object.FindObjectsOfType<Mine>());
+        Assert.False(DefenderObject.GetActiveState(DefenderObject.DefendSystem.mines));
+    }
+
+    [Fact]
+    public void AMineWhoseTargetIsLostFliesHomeAndSleeps()
+    {
+        var player = Battle("DefendSystemMine");
+        player.Do("tap MainTower");
+        player.Do("click Mines");
+        player.Do("click Mines");
+        player.Do("wait 1");
+        var mine = Object.FindObjectsOfType<Mine>()[0];
+        var home = mine.transform.position;
+        var target = new GameObject("target");
+        target.transform.position = home + new Vector3(0, 0, 20);
+
+        mine.SwitchState(Mine.MineStateType.PrepareToAttack, target.transform);
+        Assert.True(mine.CachedAttackAnimator.GetBool(Mine.AttackAnimationKey));
+        player.Do("wait 1");
+        Assert.True(mine.transform.position.z > home.z);
+        Object.Destroy(target);
+        player.Do("wait 5");
+        Assert.Equal(home, mine.transform.position);
+        Assert.False(mine.CachedAttackAnimator.GetBool(Mine.AttackAnimationKey));
+        Assert.Equal(2, Object.FindObjectsOfType<Mine>().Length);
     }
 }
