@@ -52,9 +52,9 @@ public class ShieldMainTower : MonoBehaviour, IDefendSystem
         // The prefab's initial scale is taken as full size.
         maxScale = transform.localScale.x;
         AddHpSystemInfo addHpSystemInfo = StaticBaseInformation.GetDefenceSystemInfo(DefenderObject.DefendSystem.addHp) as AddHpSystemInfo;
-        // Starts at level 0 of the addHp values; additionalHP is the full value used in the scale
+        // Starts at the bought level's addHp; additionalHP is the full value used in the scale
         // ratio.
-        currentHP = addHpSystemInfo[0].AddHp;
+        currentHP = addHpSystemInfo[DefenderObject.GetUpgradeState(DefenderObject.DefendSystem.addHp).Value].AddHp;
         additionalHP = (int)currentHP;
         shieldAnimator.SetBool(shieldActiveTrigger, true);
         towerAnimator = DefenderObject.i.Tower.GetComponentInChildren<Animator>();

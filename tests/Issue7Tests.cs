@@ -6,13 +6,13 @@ using Xunit;
 // Main-tower defences, spells, pause and speed in a running battle.
 public class Issue7Tests
 {
-    // Level 1 in easy mode, replayed so that no tutorial comes first; the defence systems named
-    // were bought in an earlier battle.
+    // Level 1 in easy mode, replayed so that no tutorial comes first; the defence systems and
+    // spells named ("key" or "key:level") were bought in an earlier battle.
     static Player Battle(params string[] ownedSystems)
     {
         var player = Game.Start();
         foreach (var key in ownedSystems)
-            PlayerPrefs.SetInt(key, 0);
+            PlayerPrefs.SetInt(key.Split(':')[0], key.Contains(':') ? int.Parse(key.Split(':')[1]) : 0);
         // The tower keeps the bought levels and its listeners for the whole process, and the
         // objects of an earlier test's game are never destroyed: a new game starts clean.
         foreach (var f in typeof(DefenderObject).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
@@ -82,6 +82,35 @@ public class Issue7Tests
     }
 
     [Fact]
+    public void TheTowerMenuRefusesWhatTheEnergyDoesNotCoverAndHasNothingMoreForAnActiveLastLevel()
+    {
+        var player = Battle("DefendSystemMine", "DefendSystemAddHp:2");
+        player.Do("click Start");
+        Money.i.Value = 20;
+        player.Do("tap MainTower");
+        player.Do("click Mines");
+        player.Do("click Mines");
+        Assert.Contains("BuyConfirmWindow", player.Do("screen"));
+        Assert.False(DefenderObject.GetActiveState(DefenderObject.DefendSystem.mines));
+        Assert.InRange(Money.i.Value, 20, 23);
+        player.Do("click Close");
+        player.Do("wait 1");
+
+        Money.i.Value = 60;
+        player.Do("tap MainTower");
+        player.Do("click Shield");
+        player.Do("click Shield");
+        Assert.InRange(Money.i.Value, 10, 13);
+        // The shield of the bought level 2 holds 100: 10 damage leave 90 %.
+        DefenderObject.ApplyAntibioticDamage(10);
+        Assert.Equal(0.91f, Object.FindObjectOfType<ShieldMainTower>().transform.localScale.x, 3);
+        Assert.Equal(100f, DefenderObject.HP);
+        player.Do("wait 1");
+        player.Do("tap MainTower");
+        Assert.Contains("Shield [button, off]", player.Do("screen"));
+    }
+
+    [Fact]
     public void MinesOnTheRoutesFlyAtTheFirstMonstersNearTheTowerAndBlowThemUp()
     {
         var player = Battle("DefendSystemMine");
@@ -124,5 +153,154 @@ public class Issue7Tests
         Assert.Equal(home, mine.transform.position);
         Assert.False(mine.CachedAttackAnimator.GetBool(Mine.AttackAnimationKey));
         Assert.Equal(2, Object.FindObjectsOfType<Mine>().Length);
+    }
+
+    // The monsters on the field and their health.
+    static System.Collections.Generic.Dictionary<AI_Enemy, float> Enemies()
+        => AI_Enemy.listEnemyInScene.Values.ToDictionary(e => e, e => e.damageReceiver.HP);
+
+    [Fact]
+    public void ALockedDefibrillatorIsBoughtForImmunitiesThenCastForEnergyAndShocksEveryMonster()
+    {
+        var player = Battle();
+        Profile.donateMoney = 100;
+        player.Do("click Start");
+        player.Do("wait 22");
+        var before = Enemies();
+        int energy = Money.i.Value;
+        player.Do("click Defibrilator");
+        Assert.Contains("Price \"20\"", player.Do("screen"));
+        player.Do("click Confirm");
+        player.Do("wait 0.2");
+        var place = before.Keys.ToDictionary(e => e, e => e.transform.position);
+        player.Do("wait 1");
+        Assert.Equal(80, Profile.donateMoney);
+        Assert.True(OpenLockManeger.TestLockSpell(0));
+        Assert.True(Money.i.Value >= energy);
+        foreach (var e in before.Keys)
+        {
+            Assert.True(e.damageReceiver.HP < before[e]);
+            Assert.Equal(place[e], e.transform.position);
+        }
+
+        energy = Money.i.Value;
+        player.Do("click Defibrilator");
+        Assert.InRange(Money.i.Value, energy - 60, energy - 58);
+    }
+
+    [Fact]
+    public void AntibioticBombsMonstersAndCostsTheTowerTenHealth()
+    {
+        var player = Battle("lockSpell3");
+        player.Do("click Start");
+        player.Do("wait 22");
+        var before = Enemies();
+        int energy = Money.i.Value;
+        player.Do("click Antibiotic");
+        Assert.InRange(Money.i.Value, energy - 100, energy - 98);
+        player.Do("wait 1");
+        Assert.Equal(90f, DefenderObject.HP);
+        Assert.Equal(3, before.Keys.Count(e => e == null || e.damageReceiver.HP < before[e]));
+    }
+
+    [Fact]
+    public void VaccineSpawnsItsCellsAlongTheRoutesFromTheTowerAndTheyHurtPassingMonsters()
+    {
+        var player = Battle("lockSpell2");
+        player.Do("click Start");
+        player.Do("wait 18");
+        var before = Enemies();
+        player.Do("click Vaccine");
+        player.Do("wait 2");
+        var cells = Object.FindObjectsOfType<PropertySkill>().Where(p => p.name.StartsWith("PrivivkaMob")).ToArray();
+        Assert.Equal(16, cells.Length);
+        Assert.All(cells, c => Assert.InRange(Vector3.Distance(c.transform.position, DefenderObject.i.Tower.position), 1.9f, 9f));
+        player.Do("wait 5");
+        Assert.Contains(before.Keys, e => e == null || e.damageReceiver.HP < before[e]);
+    }
+
+    [Fact]
+    public void AdrenalinIsCastForEnergy()
+    {
+        var player = Battle("lockSpell1");
+        player.Do("click Start");
+        int energy = Money.i.Value;
+        player.Do("click Adrenalin");
+        Assert.InRange(Money.i.Value, energy - 50, energy - 48);
+        Assert.NotNull(GameObject.Find("skill adrenalin(baff)"));
+    }
+
+    [Fact]
+    public void ASpellIsRefusedForWantOfEnergyAndOfferedForImmunitiesWhenThereAreSome()
+    {
+        var player = Battle("lockSpell2", "lockSpell3");
+        player.Do("click Start");
+        player.Do("click Vaccine");
+        player.Do("wait 1");
+        int energy = Money.i.Value;
+        Assert.Contains("Antibiotic [button, off]", player.Do("screen"));
+        Assert.Contains("not interactable", player.Do("click Antibiotic"));
+        Assert.Null(GameObject.Find("skill antibiotic"));
+
+        Profile.donateMoney = 5;
+        player.Do("wait 1");
+        player.Do("click Antibiotic");
+        Assert.Contains("BuyConfirmWindow", player.Do("screen"));
+        Assert.Null(GameObject.Find("skill antibiotic"));
+    }
+
+    [Fact]
+    public void TheMenuButtonPausesTheMonstersAndContinueStartsThemAgain()
+    {
+        var player = Battle();
+        player.Do("click Start");
+        player.Do("wait 10");
+        player.Do("click Menu");
+        player.Do("wait 0.1");
+        Assert.True(PauseManager.IsPaused);
+        var enemies = Object.FindObjectsOfType<AI_Enemy>();
+        Assert.NotEmpty(enemies);
+        var place = enemies.Select(e => e.transform.position).ToArray();
+        player.Do("wait 3");
+        Assert.Equal(place, enemies.Select(e => e.transform.position).ToArray());
+        Assert.Equal(enemies.Length, Object.FindObjectsOfType<AI_Enemy>().Length);
+        Assert.DoesNotContain("UIBattleInterface", player.Do("screen"));
+
+        player.Do("click Continue");
+        player.Do("wait 1");
+        Assert.False(PauseManager.IsPaused);
+        Assert.Single(Object.FindObjectsOfType<UIBattleInterface>());
+        Assert.All(enemies, e => Assert.NotEqual(place[System.Array.IndexOf(enemies, e)], e.transform.position));
+    }
+
+    [Fact]
+    public void RestartReloadsTheLevelAndExitGoesToTheMapOfTheMode()
+    {
+        var player = Battle();
+        player.Do("click Start");
+        player.Do("wait 10");
+        player.Do("click Menu");
+        player.Do("click Restart");
+        player.Do("wait 2");
+        var screen = player.Do("screen");
+        Assert.Contains("scene 3 \"1 pulmonary\"", screen);
+        Assert.Contains("Start [button]", screen);
+        Assert.False(PauseManager.IsPaused);
+
+        player.Do("click Menu");
+        player.Do("click Exit");
+        player.Do("wait 2");
+        Assert.Contains("scene 15 \"NormalLevelMap\"", player.Do("screen"));
+    }
+
+    [Fact]
+    public void TheSpeedButtonDoublesGameTimeAndHalvesItBack()
+    {
+        var player = Battle();
+        player.Do("click Speed");
+        Assert.Equal(2f, Time.timeScale);
+        Assert.Equal(2f / 30, Time.deltaTime, 4);
+        player.Do("click Speed");
+        Assert.Equal(1f, Time.timeScale);
     }
 }
