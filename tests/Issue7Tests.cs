@@ -19,6 +19,7 @@ public class Issue7Tests
             if (f.Name == "_defSysUpgradeState" || typeof(System.Delegate).IsAssignableFrom(f.FieldType))
                 f.SetValue(null, null);
         AI_Enemy.listEnemyInScene.Clear();
+        Profile.donateMoney = 0;
         LevelSaver.Set(0, LvlState.medium);
         ApplicationManager.TryLoadBattleLvl(0, LvlState.easy);
         player.Do("wait 1");
