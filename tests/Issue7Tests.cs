@@ -169,7 +169,7 @@ public class Issue7Tests
         player.Do("wait 22");
         var before = Enemies();
         int energy = Money.i.Value;
-        player.Do("click Defibrilator");
+        player.Do("click Shocker");
         Assert.Contains("Price \"20\"", player.Do("screen"));
         player.Do("click Confirm");
         player.Do("wait 0.2");
@@ -185,7 +185,7 @@ public class Issue7Tests
         }
 
         energy = Money.i.Value;
-        player.Do("click Defibrilator");
+        player.Do("click Shocker");
         Assert.InRange(Money.i.Value, energy - 60, energy - 58);
     }
 
@@ -211,7 +211,7 @@ public class Issue7Tests
         player.Do("click Start");
         player.Do("wait 18");
         var before = Enemies();
-        player.Do("click Vaccine");
+        player.Do("click Inoculation");
         player.Do("wait 2");
         var cells = Object.FindObjectsOfType<PropertySkill>().Where(p => p.name.StartsWith("PrivivkaMob")).ToArray();
         Assert.Equal(16, cells.Length);
@@ -226,7 +226,7 @@ public class Issue7Tests
         var player = Battle("lockSpell1");
         player.Do("click Start");
         int energy = Money.i.Value;
-        player.Do("click Adrenalin");
+        player.Do("click PowerBoost");
         Assert.InRange(Money.i.Value, energy - 50, energy - 48);
         Assert.NotNull(GameObject.Find("skill adrenalin(baff)"));
     }
@@ -236,7 +236,7 @@ public class Issue7Tests
     {
         var player = Battle("lockSpell2", "lockSpell3");
         player.Do("click Start");
-        player.Do("click Vaccine");
+        player.Do("click Inoculation");
         player.Do("wait 1");
         int energy = Money.i.Value;
         Assert.Contains("Antibiotic [button, off]", player.Do("screen"));
