@@ -26,8 +26,6 @@ public class Issue7Tests
         return player;
     }
 
-    static float EnemiesHp() => AI_Enemy.listEnemyInScene.Values.Sum(e => e.damageReceiver.HP);
-
     [Fact]
     public void TheTowerMenuUnlocksAndUpgradesTheDroneForImmunitiesAndTheDroneKillsMonsters()
     {
