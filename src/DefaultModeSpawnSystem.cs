@@ -70,6 +70,8 @@ public class DefaultModeSpawnSystem : BaseSpawnSystem
         yield return StartCoroutine(base.WaveProgramm());
 
         yield return new WaitForSeconds(timeStartDelay);
+        // Progress counts from the first wave, so it reaches 1 only once the last wave has spawned.
+        timeStartSpawn = PauseManager.time;
 
         int i = 0;
         while (i < waves.Length)

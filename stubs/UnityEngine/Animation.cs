@@ -31,7 +31,8 @@ namespace UnityEngine
     /// so a prefab can fill it): a state is entered when its parameter is a trigger that was set, or while its
     /// bool/int/float parameter equals its value; a trigger-entered state lasts its length, then the parameter-matched
     /// state (or the default state) follows. The default state has no tag, is finished (normalizedTime 1, length 0)
-    /// and answers IsName for any name.</summary>
+    /// and answers IsName for any name. A trigger-entered state's clip event (endEvent) is sent to the object when
+    /// it has played its length.</summary>
     public class Animator : Behaviour
     {
         [Serializable]
@@ -43,6 +44,7 @@ namespace UnityEngine
             public float value = 1f;
             public float length = 1f;
             public bool loop;
+            public string endEvent = "";
         }
 
         public List<State> states = new List<State>();
@@ -54,6 +56,8 @@ namespace UnityEngine
         int current = -1;
         bool timed;
         float enteredAt;
+        string pendingEvent;
+        float eventAt;
 
         public float speed { get => m_Speed; set => m_Speed = value; }
 
@@ -93,6 +97,15 @@ namespace UnityEngine
             current = index;
             timed = byTrigger;
             enteredAt = Time.time;
+            if (byTrigger) { pendingEvent = states[index].endEvent; eventAt = enteredAt + states[index].length / Math.Max(Math.Abs(m_Speed), 1e-6f); }
+        }
+
+        void Update()
+        {
+            if (string.IsNullOrEmpty(pendingEvent) || Time.time < eventAt) return;
+            var e = pendingEvent;
+            pendingEvent = null;
+            SendMessage(e);
         }
 
         void Evaluate()
