@@ -58,7 +58,7 @@ public class Issue8Tests
         player.Do("wait 1");
         player.Do("click Easy/Start");
         player.Do("wait 3");
-        // The first easy play shows the tutorial instead of the HUD; the waves start as its end does.
+        // The first easy play shows the tutorial, not the HUD; the waves start as the HUD's start button starts them.
         Assert.Null(Object.FindObjectOfType<UIBattleInterface>());
         ApplicationManager.Instance.StartBattle();
 
