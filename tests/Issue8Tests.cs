@@ -28,9 +28,6 @@ public class Issue8Tests
     // forget what an earlier test's player left in them.
     static Player NewGame(string prefs = null)
     {
-        foreach (var field in typeof(BattleManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters).SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)))
-            if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsInitOnly)
-                field.SetValue(null, null);
         AI_Enemy.listEnemyInScene.Clear();
         AI_Enemy.countGameEnemys = 0;
         return Game.Start(prefs);

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Text.Json;
 
@@ -29,12 +30,16 @@ namespace UnityEngine
         // Forgets the whole world (no messages) and reads the build's scene list from assetsDir.
         internal static void Reset(string assetsDir, string prefsDir)
         {
+            // The previous run's scene goes as when play mode stops: OnDisable and OnDestroy, so what its objects
+            // subscribed to is let go.
+            foreach (var go in s_Objects.Where(g => !g.m_Destroyed && !g.m_Hidden && g.m_Transform.m_Parent == null).ToArray())
+                try { DestroyNow(go); } catch (Exception e) { Debug.LogException(e); }
             foreach (var go in s_Objects) MarkDestroyed(go);
             s_Objects.Clear(); s_PendingStart.Clear(); s_PendingDestroy.Clear(); s_DelayedDestroy.Clear();
             s_Coroutines.Clear(); s_Invokes.Clear(); s_AsyncOps.Clear(); s_Scenes.Clear();
             s_PendingLoad = -1; s_LoadingOp = null;
             s_AssetsDir = assetsDir;
-            Resources.Reset(); Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset();
+            Resources.Reset(); Time.Reset(); Random.Reset(); Input.Reset(); Screen.Reset(); Application.Reset();
             PlayerPrefs.Open(prefsDir);
             var list = assetsDir == null ? null : Path.Combine(assetsDir, "Scenes", "BuildSettings.json");
             if (list != null && File.Exists(list))

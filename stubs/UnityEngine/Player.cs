@@ -32,8 +32,8 @@ namespace UnityEngine
             if (!File.Exists(Path.Combine(assetsDir, "Scenes", "BuildSettings.json")))
                 throw new FileNotFoundException("No Scenes/BuildSettings.json in the assets folder " + assetsDir);
             prefsDir ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".tdgame-prefs");
+            Engine.Reset(Path.GetFullPath(assetsDir), prefsDir); // the previous run's teardown still logs to its own writer
             Debug.logWriter = log ?? Console.Error;
-            Engine.Reset(Path.GetFullPath(assetsDir), prefsDir);
         }
 
         // The Assets folder found walking up from the current directory, then from the program's directory.

@@ -15,6 +15,8 @@ namespace UnityEngine
             set => InitState(value);
         }
 
+        internal static void Reset() => InitState(DefaultSeed);
+
         public static void InitState(int seed)
         {
             _seed = seed;
