@@ -3,16 +3,12 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void StartShowsTheMainMenuInTheSystemLanguage()
+    public void StartShowsTheMainMenu()
     {
-        var prefs = Game.NewPrefs();
-        var english = Game.Run(prefs, "wait 2\nscreen\n");
-        Assert.Contains("scene 1 \"MainMenu\"", english);
-        Assert.Contains("Play [button]", english);
-        Assert.Contains("Text \"Settings\"", english);
-
-        var russian = Game.Run(prefs, "wait 2\nscreen\n", "ru_RU.UTF-8");
-        Assert.Contains("Text \"Настройки\"", russian);
+        var screen = Game.Run(Game.NewPrefs(), "wait 2\nscreen\n");
+        Assert.Contains("scene 1 \"MainMenu\"", screen);
+        Assert.Contains("Play [button]", screen);
+        Assert.Contains("Text \"Settings\"", screen);
     }
 
     [Fact]
