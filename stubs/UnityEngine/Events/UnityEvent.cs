@@ -110,14 +110,14 @@ namespace UnityEngine.Events
             }
         }
 
-        // An instance method (public or not, declared here or inherited) taking the given arguments, or no arguments
+        // A public method (as Unity lets a persistent call reach only those, declared here or inherited) taking the given arguments, or no arguments
         // unless exactCount.
         static MethodInfo FindMethod(Type type, string name, object[] args, bool exactCount = false)
         {
             MethodInfo none = null;
             for (Type t = type; t != null; t = t.BaseType)
             {
-                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     var ps = m.GetParameters();
