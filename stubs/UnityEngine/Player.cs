@@ -74,19 +74,15 @@ namespace UnityEngine
                 switch (verb)
                 {
                     case "click": Click(arg); break;
-                    case "set":
-                        int end = arg.StartsWith("\"") ? arg.IndexOf('"', 1) : arg.IndexOf(' ');
-                        if (end < 0) throw new FormatException("set takes a name and a value: set NAME VALUE (a name with spaces in quotes)");
-                        Set(arg.Substring(0, end).Trim('"'), arg.Substring(end + 1).Trim());
-                        break;
+                    case "set": { var (n, value) = NameAndRest(arg, "set takes a name and a value: set NAME VALUE"); Set(n, value); break; }
                     case "tap": Tap(arg); break;
                     case "key": Key(arg); break;
                     case "wait": Wait(arg); break;
                     case "screen": Screen(); break;
                     case "quit": return Quit();
-                    case "menu": { var (n, item) = NameAndRest(arg); Menu(n, item); break; }
+                    case "menu": { var (n, item) = NameAndRest(arg, "menu takes: menu NAME ITEM"); Menu(n, item); break; }
                     case "field":
-                        var (on, rest) = NameAndRest(arg);
+                        var (on, rest) = NameAndRest(arg, "field takes: field NAME COMPONENT FIELD VALUE");
                         var f = rest.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
                         if (f.Length < 2) throw new FormatException("field takes: field NAME COMPONENT FIELD VALUE");
                         Field(on, f[0], f[1], f.Length > 2 ? f[2] : "");
@@ -127,8 +123,8 @@ namespace UnityEngine
         // ---- commands ----
         void Click(string name)
         {
-            var go = Find(name);
-            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var go = FindOrSay(name);
+            if (go == null) return;
             // As a pointer click does, it goes up to the nearest object that handles clicks.
             while (go.GetComponent<IPointerClickHandler>() == null && go.m_Transform.m_Parent != null) go = go.m_Transform.m_Parent.m_GameObject;
             var button = go.GetComponent<Button>();
@@ -154,8 +150,8 @@ namespace UnityEngine
 
         void Set(string name, string value)
         {
-            var go = Find(name);
-            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var go = FindOrSay(name);
+            if (go == null) return;
             var s = go.GetComponent<Selectable>();
             if (s == null || s is Button) { Print("error: '" + name + "' has no Slider, Scrollbar, Toggle or InputField"); return; }
             if (!s.enabled || !s.IsInteractable()) { Print(name + ": not interactable"); return; }
@@ -182,8 +178,8 @@ namespace UnityEngine
         // The pointer goes down on the object's screen point for one frame, and up the next.
         void Tap(string name)
         {
-            var go = Find(name);
-            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var go = FindOrSay(name);
+            if (go == null) return;
             var cam = Camera.main;
             if (cam == null) { Print("error: no main camera"); return; }
             var p = cam.WorldToScreenPoint(go.transform.position);
@@ -221,8 +217,8 @@ namespace UnityEngine
         // The inspector's context menu: the [ContextMenu] item (spaces not counted twice) of a component on the object.
         void Menu(string name, string item)
         {
-            var go = Find(name);
-            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var go = FindOrSay(name);
+            if (go == null) return;
             string Norm(string x) => string.Join(" ", x.Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
             foreach (var c in go.m_Components)
                 for (var t = c.GetType(); t != null && t != typeof(Object); t = t.BaseType)
@@ -240,8 +236,8 @@ namespace UnityEngine
         // The inspector's edit of a serialized field: VALUE as in a prefab file, or plain text.
         void Field(string name, string component, string field, string value)
         {
-            var go = Find(name);
-            if (go == null) { Print("error: no active object '" + name + "'"); return; }
+            var go = FindOrSay(name);
+            if (go == null) return;
             var t = Prefabs.ResolveType(component);
             var c = t == null ? null : go.GetComponent(t);
             if (c == null) { Print("error: '" + name + "' has no " + component); return; }
@@ -250,10 +246,11 @@ namespace UnityEngine
             Frame();
         }
 
-        static (string, string) NameAndRest(string arg)
+        // NAME (in quotes when it has spaces) and what follows it.
+        static (string, string) NameAndRest(string arg, string usage)
         {
             int end = arg.StartsWith("\"") ? arg.IndexOf('"', 1) : arg.IndexOf(' ');
-            if (end < 0) throw new FormatException("a name and more are needed (a name with spaces in quotes)");
+            if (end < 0) throw new FormatException(usage + " (a name with spaces in quotes)");
             return (arg.Substring(0, end).Trim('"'), arg.Substring(end + 1).Trim());
         }
 
@@ -320,6 +317,13 @@ namespace UnityEngine
             }
             foreach (var root in Engine.LiveObjects().Where(g => g.m_Transform.m_Parent == null).ToArray()) Walk(root);
             return found;
+        }
+
+        GameObject FindOrSay(string name)
+        {
+            var go = Find(name);
+            if (go == null) Print("error: no active object '" + name + "'");
+            return go;
         }
 
         static bool SameName(string name, string wanted) => name == wanted || name == wanted + "(Clone)";
