@@ -28,7 +28,6 @@ namespace UnityEngine
         internal static string s_LoadedLevelName = "";
 
         public static bool isPlaying => true;
-        public static bool isEditor => true;
         public static RuntimePlatform platform => RuntimePlatform.WindowsEditor;
         public static int loadedLevel => s_LoadedLevel;
         public static string loadedLevelName => s_LoadedLevelName;

@@ -10,8 +10,6 @@ namespace UnityEngine
         [SerializeField] float m_Length = 1f;
         public float length => m_Length;
         public int frequency => 44100;
-        public int channels => 2;
-        public int samples => (int)(m_Length * 44100);
     }
 
     public sealed class AudioSource : Behaviour
@@ -33,7 +31,6 @@ namespace UnityEngine
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp01(value); }
-        public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public bool mute { get => m_Mute; set => m_Mute = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }

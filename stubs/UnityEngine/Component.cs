@@ -39,7 +39,6 @@ namespace UnityEngine
             set { if (m_Enabled == value) return; m_Enabled = value; Engine.EnabledChanged(this); }
         }
         internal bool m_EnabledRaw { get => m_Enabled; set => m_Enabled = value; }
-        public bool isActiveAndEnabled => m_EnabledState;
     }
 
     public class MonoBehaviour : Behaviour

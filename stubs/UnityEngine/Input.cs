@@ -41,7 +41,6 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button >= 0 && button < 3 && s_MouseUp[button];
 
         public static Touch[] touches => (Touch[])s_Touches.Clone();
-        public static int touchCount => s_Touches.Length;
         public static Touch GetTouch(int index) => s_Touches[index];
 
         internal static void Press(string key) { key = Key(key); s_Held.Add(key); s_Down.Add(key); }

@@ -16,7 +16,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
         public Shader shader;
         public int renderQueue = 2000;
@@ -32,9 +31,6 @@ namespace UnityEngine
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
-        public Vector2 mainTextureOffset { get => GetTextureOffset("_MainTex"); set => SetTextureOffset("_MainTex", value); }
-        public Vector2 mainTextureScale { get => GetTextureScale("_MainTex"); set => SetTextureScale("_MainTex", value); }
 
         /// <summary>Stored colour; "_Color" defaults to white, any other unset colour to black.</summary>
         public Color GetColor(string name) => colors.TryGetValue(name, out var c) ? c : name == "_Color" ? Color.white : Color.black;
@@ -47,8 +43,6 @@ namespace UnityEngine
         public void SetTexture(string name, Texture value) => textures[name] = value;
         public Vector2 GetTextureOffset(string name) => offsets.TryGetValue(name, out var v) ? v : Vector2.zero;
         public void SetTextureOffset(string name, Vector2 value) => offsets[name] = value;
-        public Vector2 GetTextureScale(string name) => scales.TryGetValue(name, out var v) ? v : Vector2.one;
-        public void SetTextureScale(string name, Vector2 value) => scales[name] = value;
         public bool HasProperty(string name)
             => colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name) || name == "_Color" || name == "_MainTex";
 
@@ -65,7 +59,6 @@ namespace UnityEngine
             foreach (var kv in mat.floats) floats[kv.Key] = kv.Value;
             foreach (var kv in mat.textures) textures[kv.Key] = kv.Value;
             foreach (var kv in mat.offsets) offsets[kv.Key] = kv.Value;
-            foreach (var kv in mat.scales) scales[kv.Key] = kv.Value;
         }
 
         static IEnumerable<string> Keys<T>(Dictionary<string, T> a, Dictionary<string, T> b)
@@ -128,7 +121,6 @@ namespace UnityEngine
     public sealed class Mesh : Object
     {
         Vector3[] m_Vertices = new Vector3[0];
-        Vector3[] m_Normals = new Vector3[0];
         Vector2[] m_Uv = new Vector2[0];
         Color[] m_Colors = new Color[0];
         int[] m_Triangles = new int[0];
@@ -136,16 +128,14 @@ namespace UnityEngine
         public Mesh() { }
 
         public Vector3[] vertices { get => (Vector3[])m_Vertices.Clone(); set => m_Vertices = (Vector3[])(value ?? new Vector3[0]).Clone(); }
-        public Vector3[] normals { get => (Vector3[])m_Normals.Clone(); set => m_Normals = (Vector3[])(value ?? new Vector3[0]).Clone(); }
         public Vector2[] uv { get => (Vector2[])m_Uv.Clone(); set => m_Uv = (Vector2[])(value ?? new Vector2[0]).Clone(); }
         public Color[] colors { get => (Color[])m_Colors.Clone(); set => m_Colors = (Color[])(value ?? new Color[0]).Clone(); }
         public int[] triangles { get => (int[])m_Triangles.Clone(); set => m_Triangles = (int[])(value ?? new int[0]).Clone(); }
-        public int vertexCount => m_Vertices.Length;
         public Bounds bounds { get; set; }
 
         public void Clear()
         {
-            m_Vertices = new Vector3[0]; m_Normals = new Vector3[0]; m_Uv = new Vector2[0]; m_Colors = new Color[0]; m_Triangles = new int[0];
+            m_Vertices = new Vector3[0]; m_Uv = new Vector2[0]; m_Colors = new Color[0]; m_Triangles = new int[0];
         }
 
         public void RecalculateBounds()
@@ -156,19 +146,8 @@ namespace UnityEngine
             bounds = b;
         }
 
-        public void RecalculateNormals()
-        {
-            var n = new Vector3[m_Vertices.Length];
-            for (int i = 0; i + 2 < m_Triangles.Length; i += 3)
-            {
-                int a = m_Triangles[i], b = m_Triangles[i + 1], c = m_Triangles[i + 2];
-                if (a >= n.Length || b >= n.Length || c >= n.Length) continue;
-                Vector3 face = Vector3.Cross(m_Vertices[b] - m_Vertices[a], m_Vertices[c] - m_Vertices[a]);
-                n[a] += face; n[b] += face; n[c] += face;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            m_Normals = n;
-        }
+        /// <summary>Nothing is lit or drawn, so there are no normals to keep.</summary>
+        public void RecalculateNormals() { }
     }
 
     public sealed class MeshFilter : Component
@@ -189,7 +168,6 @@ namespace UnityEngine
         bool instanced;
 
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
         public Bounds bounds => new Bounds(transform.position, Vector3.zero);
 
         public Material sharedMaterial
@@ -202,7 +180,6 @@ namespace UnityEngine
                 instanced = false;
             }
         }
-        public Material[] sharedMaterials { get => (Material[])m_Materials.Clone(); set => m_Materials = (Material[])value.Clone(); }
 
         /// <summary>This renderer's own copy of its first material, made on first use as in Unity.</summary>
         public Material material
@@ -254,7 +231,6 @@ namespace UnityEngine
                 if (m_Positions.Count > value) m_Positions.RemoveRange(value, m_Positions.Count - value);
             }
         }
-        public int numPositions { get => positionCount; set => positionCount = value; }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int index, Vector3 position)
         {
@@ -319,7 +295,6 @@ namespace UnityEngine
         public bool isPlaying => !paused && StartTime is float s && (loop || Time.time - s < duration + startLifetime);
         public bool isPaused => paused;
         public bool isStopped => !paused && !isPlaying;
-        public bool isEmitting => isPlaying && (loop || Time.time - StartTime.Value < duration);
 
         public void Play(bool withChildren = true)
         {

@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float unscaledTime => (float)s_Unscaled;
         public static float unscaledDeltaTime => s_UnscaledDelta;
         public static float realtimeSinceStartup => (float)s_Unscaled;
-        public static int frameCount => s_FrameCount;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float timeScale
         {

@@ -54,7 +54,6 @@ namespace UnityEngine.UI
         [Serializable] public class ToggleEvent : UnityEvent<bool> { }
 
         [SerializeField] bool m_IsOn;
-        public Graphic graphic;
         public ToggleEvent onValueChanged = new ToggleEvent();
 
         /// <summary>Setting a different value raises onValueChanged with it.</summary>
@@ -120,7 +119,6 @@ namespace UnityEngine.UI
         [SerializeField] ScrollEvent m_OnValueChanged = new ScrollEvent();
 
         public float size { get => m_Size; set => m_Size = Mathf.Clamp01(value); }
-        public int numberOfSteps { get => m_NumberOfSteps; set { m_NumberOfSteps = value; Set(m_Value); } }
         public ScrollEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
 
         /// <summary>Clamped to [0, 1] (snapped to steps if any); a change raises onValueChanged.</summary>
@@ -147,7 +145,6 @@ namespace UnityEngine.UI
         [SerializeField] Text m_TextComponent;
         [SerializeField] Graphic m_Placeholder;
         [SerializeField] int m_CharacterLimit;
-        [SerializeField] bool m_ReadOnly;
         [SerializeField] protected string m_Text = "";
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
@@ -155,8 +152,6 @@ namespace UnityEngine.UI
         public Text textComponent { get => m_TextComponent; set => m_TextComponent = value; }
         public Graphic placeholder { get => m_Placeholder; set => m_Placeholder = value; }
         public int characterLimit { get => m_CharacterLimit; set => m_CharacterLimit = Math.Max(0, value); }
-        public bool readOnly { get => m_ReadOnly; set => m_ReadOnly = value; }
-        public bool isFocused => false;
         public OnChangeEvent onValueChanged { get => m_OnValueChanged; set => m_OnValueChanged = value; }
         public SubmitEvent onEndEdit { get => m_OnEndEdit; set => m_OnEndEdit = value; }
 
