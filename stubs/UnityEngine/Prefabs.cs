@@ -270,9 +270,11 @@ namespace UnityEngine
         static string PathOf(GameObject go)
             => go.m_Transform.m_Parent == null ? go.m_NameRaw : PathOf(go.m_Transform.m_Parent.m_GameObject) + "/" + go.m_NameRaw;
 
-        static FieldInfo FindField(Type t, string name)
+        static FieldInfo FindField(Type t, string name) => Named(Fields(t), name);
+
+        // The field of that name, or for engine fields the one behind the property-like name ("text": m_Text or _text).
+        static FieldInfo Named(FieldInfo[] fs, string name)
         {
-            var fs = Fields(t);
             var cap = name.Length > 0 ? char.ToUpperInvariant(name[0]) + name.Substring(1) : name;
             return fs.FirstOrDefault(f => f.Name == name) ?? fs.FirstOrDefault(f => f.Name == "m_" + cap) ?? fs.FirstOrDefault(f => f.Name == "_" + name);
         }
@@ -367,8 +369,7 @@ namespace UnityEngine
             else if (v.ValueKind == JsonValueKind.Object)
                 foreach (var p in v.EnumerateObject())
                 {
-                    var cap = char.ToUpperInvariant(p.Name[0]) + p.Name.Substring(1);
-                    var f = fields.FirstOrDefault(x => x.Name == p.Name || x.Name == "m_" + cap || x.Name == "_" + p.Name);
+                    var f = Named(fields, p.Name);
                     var prop = f == null ? t.GetProperty(p.Name, BindingFlags.Instance | BindingFlags.Public) : null;
                     if (f != null) f.SetValue(box, Value(p.Value, f.FieldType, f.GetValue(box), ctx, where + "." + p.Name));
                     else if (prop != null && prop.CanWrite) prop.SetValue(box, Value(p.Value, prop.PropertyType, null, ctx, where + "." + p.Name));
@@ -430,7 +431,8 @@ namespace UnityEngine
             }
         }
 
-        static bool HasMethod(Type t, string name) => Engine.FindMethod(t, name, 0) != null || Engine.FindMethod(t, name, 1) != null;
+        // What a persistent call can reach: a public method with no argument or one.
+        static bool HasMethod(Type t, string name) => (Engine.FindMethod(t, name, 0) ?? Engine.FindMethod(t, name, 1))?.IsPublic == true;
 
         // A component (or GameObject) class by name: the game's assembly first, then the engine's, then others loaded (tests).
         internal static Type ResolveType(string name)
