@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the volume of every AudioSource on this object at the settings of AudioData, now and on
-/// each change: the music volume on the music player, the sound volume anywhere else. Only the
-/// volume is set; mute stays with the owner (DefenderObject uses it to time its sound).
+/// each change: on the music player the music volume, muted while music is off; anywhere else the
+/// sound volume, while mute stays with the owner (DefenderObject uses it to time its sound).
 /// </summary>
 public class LoadVolume : MonoBehaviour
 {
@@ -21,8 +21,11 @@ public class LoadVolume : MonoBehaviour
 
     private void Apply()
     {
-        float volume = GetComponent<MusicPlayer>() != null ? AudioData.MusicVolume : AudioData.SoundVolume;
+        bool music = GetComponent<MusicPlayer>() != null;
         foreach (AudioSource source in GetComponents<AudioSource>())
-            source.volume = volume;
+        {
+            source.volume = music ? AudioData.volumeMusic : AudioData.SoundVolume;
+            if (music) source.mute = !AudioData.enableMusic;
+        }
     }
 }

@@ -27,6 +27,8 @@ public class UIMainMenu : WindowDialog
     private Button shareButton;
     [SerializeField]
     private Button infinityButton;
+    /// <summary> есть ли сохранённый результат бесконечного режима </summary>
+    private bool infinityOpened;
 
     [ContextMenu("Pres")]
     void test1()
@@ -122,7 +124,7 @@ public class UIMainMenu : WindowDialog
                 break;
             }
         }
-        infinityButton.interactable = changed;
+        infinityButton.interactable = infinityOpened = changed;
 
         GameCenter.TryInitPlayGamesServices();
 
@@ -174,6 +176,7 @@ public class UIMainMenu : WindowDialog
     void OnCallBAckWindowWirality()
     {
         interactibleButtons = true;
+        infinityButton.interactable = infinityOpened;
     }
 
     #endregion

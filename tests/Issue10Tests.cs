@@ -63,6 +63,8 @@ public class Issue10Tests
         // Level 1 in hard mode: (0 + 1) * 3.
         Assert.Equal(money + 3, Profile.donateMoney);
         Assert.Contains("Play [button]", shared);
+        // No infinite result yet: the window's callback leaves Infinity locked.
+        Assert.Contains("Infinity [button, off]", shared);
 
         // A second window, after the first is closed, pays only its own share.
         player.Do("click Close");
@@ -71,6 +73,12 @@ public class Issue10Tests
         player.Do("click Submit");
         Assert.Equal(money + 6, Profile.donateMoney);
         ApplicationManager.SelectedGameMode = LvlState.easy;
+
+        // On a second start the shop shows the saved balance with the menu share's pay added.
+        var prefs = Game.NewPrefs();
+        File.WriteAllText(Path.Combine(prefs, "prefs.json"), "{\"DonateMoney\": {\"int\": 2}}");
+        Game.Run(prefs, "wait 3\nclick Share\nclick Submit\n");
+        Assert.Contains("Immunits \"3\"", Game.Run(prefs, "wait 3\nclick Play\nwait 2\nclick Shop\nwait 1\nscreen\n"));
     }
 
     [Fact]

@@ -50,9 +50,10 @@ public class Issue4Tests
         var player = Game.Start(prefs);
         var music = Object.FindObjectOfType<MusicPlayer>().GetComponent<AudioSource>();
         Assert.True(music.isPlaying);
-        Assert.Equal(0f, music.volume);
+        Assert.True(music.mute);
         player.Do("click Settings");
         player.Do("set MusicOff off");
+        Assert.False(music.mute);
         Assert.Equal(0.4f, music.volume, 3);
         player.Do("set Music 0.9");
         Assert.Equal(0.9f, music.volume, 3);
