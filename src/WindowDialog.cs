@@ -4,8 +4,9 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// A window is shown from the moment it exists (UIManager.ShowDialog only instantiates it).
-/// Hiding plays the hide animation, then the window is removed and UIManager.DialogClosed is told,
+/// A window starts hidden and is shown by IsShow = true (UIManager.ShowScreen, or the window
+/// itself); one that nobody shows before its Start (UIManager.ShowDialog only instantiates it)
+/// shows itself there. Hiding plays the hide animation, then the window is removed and UIManager.DialogClosed is told,
 /// so the scene's main screen comes back when needed. Opened in a battle, a window pauses the game
 /// while it is shown, unless pauseControl is cleared by then; closed with pauseControl set, it lifts
 /// that pause (cleared, the pause is left for the next window).
@@ -72,14 +73,12 @@ public class WindowDialog : UIBaseScreen
     protected virtual void Awake()
     {
         animator = GetComponent<Animator>();
-        _isShow = true;
-        if (animator != null)
-            animator.SetBool(showAnimatorKey, true);
     }
 
     protected override void Start()
     {
         base.Start();
+        IsShow = true;
         isStarted = true;
     }
 

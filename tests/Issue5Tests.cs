@@ -135,7 +135,11 @@ public class Issue5Tests
         var loader = UnityEngine.Object.FindObjectOfType<UILevelLoader>();
         var tip = loader.GetComponentInChildren<UnityEngine.UI.Text>().text;
         Assert.Contains(tip, UITranslate.TranslateGroup(TranslateType.Loading));
-        Assert.Contains("Tip \"" + tip + "\"", player.Do("screen"));
+        player.Do("wait 0.2");
+        var loading = player.Do("screen");
+        Assert.Contains("Tip \"" + tip + "\"", loading);
+        // While the scene loads, the loading group shows its bar filling.
+        Assert.Matches("Fill \\[fill 0\\.\\d+\\]", loading);
         player.Do("wait 1");
         Assert.Equal(15, Application.loadedLevel);
         Assert.False(LevelLoader.InLoading);

@@ -132,8 +132,11 @@ public class Issue8Tests
     public void WhenTheMainTowerFallsTheFailureWindowShowsRestartReloadsAndExitGoesToTheMap()
     {
         var player = Battle(LvlState.medium, LvlState.easy);
+        // The health bar over the main tower starts full and is empty when it falls.
+        Assert.Contains("MainTower\n  Fill [fill 1]", player.Do("screen"));
 
         var screen = PlayToEnd(player, 0);
+        Assert.Contains("MainTower\n  Fill [fill 0]", screen);
         Assert.Contains("UIWindowFailed(Clone)\n  Restart [button]\n  Exit [button]", screen);
         Assert.DoesNotContain("UIBattleInterface", screen);
         Assert.Equal(LvlState.medium, LevelSaver.Levels[0].progress);

@@ -75,11 +75,14 @@ public class Issue9Tests
 
         // A defence level is refused the same way.
         player.Do("click Ok");
+        Assert.DoesNotContain("Not enough immunity", player.Do("screen"));
         player.Do("click Tab2");
         var defence = player.Do("screen");
         Assert.Contains("Title \"Drone\"", defence);
         Assert.Contains("Price \"30\"", defence);
         player.Do("click Buy");
+        player.Do("click Cancel");
+        Assert.DoesNotContain("Not enough immunity", player.Do("screen"));
         Assert.Equal(12, Profile.donateMoney);
         Assert.Null(OpenLockManeger.GetTowerDefendSystemUpgradeState(DefenderObject.DefendSystem.drone));
 
@@ -176,17 +179,20 @@ public class Issue9Tests
     public void NewContentIsAnnouncedOnceAndOpensTheWikiOnIt()
     {
         var player = Battle();
-        // A new profile has seen nothing: the towers open on level 1 (laser, laser II, generator) are new.
+        // A new profile has seen nothing: the towers open on level 1 (laser, laser II, generator) are
+        // new, announced one at a time; the button goes after 10 s and the next item comes after it.
+        Assert.Contains("NewContent [button]", player.Do("screen"));
+        Assert.True(Profile.TestOpenContentTowers(0));
+        Assert.False(Profile.TestOpenContentTowers(4));
+        player.Do("wait 11");
+        Assert.True(Profile.TestOpenContentTowers(4));
         player.Do("click NewContent");
         player.Do("wait 1");
         var wiki = player.Do("screen");
-        Assert.Contains("Title \"Laser\"", wiki);
-        Assert.True(Profile.TestOpenContentTowers(0));
+        Assert.Contains("Title \"Laser II\"", wiki);
 
         var detector = ApplicationManager.Instance.NewContentDetector;
         var next = detector.GetContentForDemonstrate();
-        Assert.Equal((ContentType.Tower, 4), (next.ContentType, next.IndexInStaticBaseInformation));
-        next = detector.GetContentForDemonstrate();
         Assert.Equal((ContentType.Tower, 12), (next.ContentType, next.IndexInStaticBaseInformation));
         // An unlock raised again while its item is queued, or a rescan (a new battle) while it
         // waits, queues nothing twice.
@@ -199,6 +205,10 @@ public class Issue9Tests
         detector.Reinit();
         Assert.Equal(1, detector.GetContentForDemonstrate().IndexInStaticBaseInformation);
         Assert.Null(detector.GetContentForDemonstrate());
+        // Back in the battle with nothing new, there is no button.
+        player.Do("click Close");
+        player.Do("wait 1");
+        Assert.DoesNotContain("NewContent", player.Do("screen"));
     }
 
     [Fact]

@@ -29,8 +29,8 @@ namespace UnityEngine
 
     /// <summary>Keeps the parameters set by name. What the controller would do is given by a list of states (serialized,
     /// so a prefab can fill it): a state is entered when its parameter is a trigger that was set, or while its
-    /// bool/int/float parameter equals its value; a trigger-entered state lasts its length, then the parameter-matched
-    /// state (or the default state) follows. The default state has no tag, is finished (normalizedTime 1, length 0)
+    /// bool/int/float parameter equals its value, and on entry shows and hides the parts its clip would; a
+    /// trigger-entered state lasts its length, then the parameter-matched state (or the default state) follows. The default state has no tag, is finished (normalizedTime 1, length 0)
     /// and answers IsName for any name.</summary>
     public class Animator : Behaviour
     {
@@ -45,6 +45,9 @@ namespace UnityEngine
             public bool loop;
             /// <summary>Animation event at the clip's end: the method sent to the object when a trigger-entered state ends.</summary>
             public string onEnd = "";
+            /// <summary>What the clip turns on and off when the state is entered: paths below the object ("" is itself).</summary>
+            public List<string> shows = new List<string>();
+            public List<string> hides = new List<string>();
         }
 
         public List<State> states = new List<State>();
@@ -95,7 +98,12 @@ namespace UnityEngine
             current = index;
             timed = byTrigger;
             enteredAt = Time.time;
+            if (index < 0) return;
+            foreach (string path in states[index].shows) Part(path)?.SetActive(true);
+            foreach (string path in states[index].hides) Part(path)?.SetActive(false);
         }
+
+        GameObject Part(string path) => (path == "" ? transform : transform.Find(path))?.gameObject;
 
         void Evaluate()
         {

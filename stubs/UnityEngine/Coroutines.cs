@@ -29,11 +29,12 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-    // A scene load (or another engine task); isDone once finished. A scene load holds at progress 0.9
-    // while allowSceneActivation is false.
+    // A scene load (or another engine task); isDone once finished. A scene load reaches progress 0.9 in
+    // half a real second, then holds there while allowSceneActivation is false.
     public class AsyncOperation : YieldInstruction
     {
-        internal int m_Scene = -1, m_Frames;
+        internal int m_Scene = -1;
+        internal float m_Started;
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;

@@ -443,7 +443,7 @@ namespace UnityEngine
 
         internal static AsyncOperation RequestLoadAsync(int index)
         {
-            var op = new AsyncOperation { m_Scene = index };
+            var op = new AsyncOperation { m_Scene = index, m_Started = Time.unscaledTime };
             s_AsyncOps.Add(op);
             return op;
         }
@@ -452,8 +452,7 @@ namespace UnityEngine
         {
             foreach (var op in s_AsyncOps.ToArray())
             {
-                op.m_Frames++;
-                op.progress = Math.Min(0.9f, 0.45f * op.m_Frames);
+                op.progress = Math.Min(0.9f, 0.9f * (Time.unscaledTime - op.m_Started) / 0.5f);
                 if (op.progress >= 0.9f && op.allowSceneActivation && s_PendingLoad < 0 && s_LoadingOp == null)
                 {
                     s_PendingLoad = op.m_Scene;

@@ -283,6 +283,7 @@ namespace UnityEngine
                     case Slider sl: facets.Add("[slider " + Num(sl.value) + (usable ? "]" : ", off]")); break;
                     case Scrollbar sb: facets.Add("[scrollbar " + Num(sb.value) + " size " + Num(sb.size) + (usable ? "]" : ", off]")); break;
                     case InputField f: facets.Add("[input \"" + f.text + "\"" + (usable ? "]" : ", off]")); break;
+                    case Image im when im.enabled && im.type == Image.Type.Filled: facets.Add("[fill " + Num(im.fillAmount) + "]"); break;
                     case AudioSource a when a.enabled && a.isPlaying: facets.Add("[audio \"" + a.clip.name + "\" " + Num(a.volume) + (a.mute ? ", muted]" : "]")); break;
                 }
             }
