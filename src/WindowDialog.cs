@@ -6,8 +6,8 @@ using UnityEngine;
 /// <summary>
 /// A window starts hidden and is shown by IsShow = true (UIManager.ShowScreen, or the window
 /// itself); one that nobody shows before its Start (UIManager.ShowDialog only instantiates it)
-/// shows itself there. Hiding plays the hide animation, then the window is removed and UIManager.DialogClosed is told,
-/// so the scene's main screen comes back when needed. Opened in a battle, a window pauses the game
+/// shows itself there. Hiding plays the hide animation, then the window is removed and
+/// UIManager.DialogClosed is told, so the scene's main screen comes back when needed. Opened in a battle, a window pauses the game
 /// while it is shown, unless pauseControl is cleared by then; closed with pauseControl set, it lifts
 /// that pause (cleared, the pause is left for the next window).
 /// </summary>
