@@ -13,7 +13,6 @@ namespace GooglePlayGames
         static PlayGamesPlatform instance;
 
         public static PlayGamesPlatform Instance => instance ??= new PlayGamesPlatform();
-        public static bool DebugLogEnabled { get; set; }
         protected override string PlatformName => "PlayGames";
 
         /// <summary>Makes the Play Games platform the one behind Social and returns it.</summary>
@@ -68,11 +67,6 @@ namespace GooglePlayGames.OurUtils
         public static T CheckNotNull<T>(T value)
         {
             if (value == null) throw new ArgumentNullException();
-            return value;
-        }
-        public static T CheckNotNull<T>(T value, string paramName)
-        {
-            if (value == null) throw new ArgumentNullException(paramName);
             return value;
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's Android Java bridge (AndroidJavaObject/AndroidJavaClass): it records what it is given; an
-// Intent keeps its action, type and extras, and startActivity writes the intent to the log and to StartedIntents.
+// Stand-in for UnityEngine's Android Java bridge (AndroidJavaObject/AndroidJavaClass): an Intent keeps its action, type
+// and extras, and startActivity writes the intent to the log and to StartedIntents.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,28 +12,16 @@ namespace UnityEngine
         public static readonly List<AndroidJavaObject> StartedIntents = new List<AndroidJavaObject>();
 
         static readonly Dictionary<string, object> statics = new Dictionary<string, object>();
-        readonly Dictionary<string, object> fields = new Dictionary<string, object>();
 
         public string ClassName { get; }
-        public object[] ConstructorArgs { get; }
-        public List<(string method, object[] args)> Calls { get; } = new List<(string, object[])>();
         public string Action { get; private set; }
         public string Type { get; private set; }
         public Dictionary<string, object> Extras { get; } = new Dictionary<string, object>();
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            ClassName = className;
-            ConstructorArgs = args ?? new object[0];
-        }
+        public AndroidJavaObject(string className) => ClassName = className;
 
         public void Call(string methodName, params object[] args) => Invoke(methodName, args);
         public ReturnType Call<ReturnType>(string methodName, params object[] args) => Convert<ReturnType>(Invoke(methodName, args));
-        public void CallStatic(string methodName, params object[] args) => Invoke(methodName, args);
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) => Convert<ReturnType>(Invoke(methodName, args));
-
-        public FieldType Get<FieldType>(string fieldName) => Convert<FieldType>(fields.TryGetValue(fieldName, out var v) ? v : null);
-        public void Set<FieldType>(string fieldName, FieldType val) => fields[fieldName] = val;
 
         /// <summary>Known Android constants by their value; other static strings read as "Class.FIELD"; objects are made
         /// once per class and field (e.g. UnityPlayer.currentActivity).</summary>
@@ -49,14 +37,12 @@ namespace UnityEngine
             }
             return Convert<FieldType>(v);
         }
-        public void SetStatic<FieldType>(string fieldName, FieldType val) => statics[ClassName + "." + fieldName] = val;
 
         public void Dispose() { }
 
         object Invoke(string method, object[] args)
         {
             args ??= new object[0];
-            Calls.Add((method, args));
             switch (method)
             {
                 case "setAction": Action = args.Length > 0 ? args[0] as string : null; return this;
@@ -64,11 +50,6 @@ namespace UnityEngine
                 case "putExtra":
                     if (args.Length >= 2 && args[0] is string key) Extras[key] = args[1];
                     return this;
-                case "createChooser":
-                    var chooser = new AndroidJavaObject("android.content.Intent") { Action = "android.intent.action.CHOOSER" };
-                    if (args.Length > 0) chooser.Extras["android.intent.extra.INTENT"] = args[0];
-                    if (args.Length > 1) chooser.Extras["android.intent.extra.TITLE"] = args[1];
-                    return chooser;
                 case "startActivity":
                     if (args.Length > 0 && args[0] is AndroidJavaObject intent)
                     {
@@ -87,12 +68,8 @@ namespace UnityEngine
         static string KnownConstant(string field) => field switch
         {
             "ACTION_SEND" => "android.intent.action.SEND",
-            "ACTION_VIEW" => "android.intent.action.VIEW",
-            "ACTION_CHOOSER" => "android.intent.action.CHOOSER",
             "EXTRA_SUBJECT" => "android.intent.extra.SUBJECT",
             "EXTRA_TEXT" => "android.intent.extra.TEXT",
-            "EXTRA_TITLE" => "android.intent.extra.TITLE",
-            "EXTRA_INTENT" => "android.intent.extra.INTENT",
             _ => null
         };
 

@@ -18,9 +18,7 @@ namespace UnityEngine
         }
         public static ILocalUser localUser => Active.localUser;
         public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
-        public static void ReportProgress(string achievementID, double progress, Action<bool> callback) => Active.ReportProgress(achievementID, progress, callback);
         public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
-        public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
     }
 }
 
@@ -47,8 +45,6 @@ namespace UnityEngine.SocialPlatforms
     {
         ILocalUser localUser { get; }
         void ReportScore(long score, string board, Action<bool> callback);
-        void ReportProgress(string achievementID, double progress, Action<bool> callback);
-        void ShowAchievementsUI();
         void ShowLeaderboardUI();
     }
 
@@ -56,7 +52,6 @@ namespace UnityEngine.SocialPlatforms
     public class Local : ISocialPlatform
     {
         public static readonly Dictionary<string, List<long>> ReportedScores = new Dictionary<string, List<long>>();
-        public static readonly Dictionary<string, double> ReportedProgress = new Dictionary<string, double>();
 
         readonly LocalUser user;
         protected virtual string PlatformName => "Local";
@@ -76,16 +71,6 @@ namespace UnityEngine.SocialPlatforms
             else Debug.LogError(PlatformName + ": ReportScore while not signed in");
             callback?.Invoke(ok);
         }
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            bool ok = user.authenticated;
-            if (ok) ReportedProgress[achievementID] = progress;
-            callback?.Invoke(ok);
-        }
-
-        public void ShowAchievementsUI() => Debug.Log(PlatformName + ": achievements " +
-            string.Join(", ", ReportedProgress.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + "=" + kv.Value)));
 
         public void ShowLeaderboardUI() => Debug.Log(PlatformName + ": leaderboards " + (ReportedScores.Count == 0 ? "(no scores)" :
             string.Join("; ", ReportedScores.OrderBy(kv => kv.Key, StringComparer.Ordinal).Select(kv => kv.Key + ": best " + kv.Value.Max()))));
