@@ -158,9 +158,12 @@ public class CameraControler : MonoBehaviour
 		if( Input.touches.Length == 2 )
 		{
 			ScaleSign();
+			CalculateDeltaAngleSign();
 
-			// Spreading the fingers (positive deltaScale) lowers nowHeightCam, which zooms in.
+			// Spreading the fingers (positive deltaScale) lowers nowHeightCam, which zooms in; turning
+			// them turns the camera about the vertical.
 			nowHeightCam += -( deltaScale * Time.deltaTime ) * scaleSpeed;
+			transform.rotation = Quaternion.Euler( 0, ( deltaAngle * Time.deltaTime ) * rotationSpeed, 0 ) * transform.rotation;
 		}
 
 		// Base key-move speed in units per second, before scaleNow is applied.

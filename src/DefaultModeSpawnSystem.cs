@@ -59,7 +59,6 @@ public class DefaultModeSpawnSystem : BaseSpawnSystem
 
     public override void StartWaveProgramm()
     {
-        isSpawning = true;
         timeStartSpawn = PauseManager.time;
         StartCoroutine(WaveProgramm());
         base.StartWaveProgramm();
@@ -70,8 +69,10 @@ public class DefaultModeSpawnSystem : BaseSpawnSystem
         yield return StartCoroutine(base.WaveProgramm());
 
         yield return new WaitForSeconds(timeStartDelay);
-        // Progress counts from the first wave, so it reaches 1 only once the last wave has spawned.
+        // Progress counts from the first wave: it stands still until then and reaches 1 only once
+        // the last wave has spawned.
         timeStartSpawn = PauseManager.time;
+        isSpawning = true;
 
         int i = 0;
         while (i < waves.Length)

@@ -34,6 +34,7 @@ public class UIPauseWindow : WindowDialog
     public void ExitButtonClick()
     {
         AudioData.SaveAudioOptions();
+        Time.timeScale = 1;
         IsShow = false;
         if (ApplicationManager.SelectedGameMode == LvlState.infinite)
             ApplicationManager.LoadInfiniteLvlMap();
@@ -44,6 +45,7 @@ public class UIPauseWindow : WindowDialog
     public void RepeatButtonClick()
     {
         AudioData.SaveAudioOptions();
+        Time.timeScale = 1;
         IsShow = false;
         // Reloads the same level; settings are saved before the scene changes.
         ApplicationManager.ReLoadCurrentLevel();

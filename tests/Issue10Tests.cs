@@ -96,11 +96,18 @@ public class Issue10Tests
     public void ConsoleOpensAllLevelsAndChangesTheLanguage()
     {
         var prefs = Game.NewPrefs();
-        var run = Game.Run(prefs, "wait 2\nclick Console\nclick OpenAllContent\nclick UnlockAll\nclick PurchaseAllUpgrades\n" +
-            "click OpenAllLevels\nclick NextLanguage\nscreen\nclick SystemLanguage\nscreen\n");
+        var run = Game.Run(prefs, "wait 2\nclick Console\nclick OpenAllContent\n" +
+            "click OpenAllLevels\nclick NextLanguage\nscreen\nclick SystemLanguage\nscreen\n" +
+            // UnlockAll and PurchaseAllUpgrades act where OpenLockManeger is: on the maps and in battles.
+            "click Play\nwait 2\nclick UnlockAll\nclick PurchaseAllUpgrades\nclick HideConsole\nclick Shop\nwait 1\nscreen\nclick Tab2\nscreen\n");
         Assert.DoesNotContain("Exception", run);
         Assert.Contains("Text \"Spielen\"", run);
         Assert.Contains("Text \"Share\"", run.Split("clicked SystemLanguage")[1]);
+        // Every tower and every defence level is open in the shop.
+        var shop = run.Split("clicked Shop")[1];
+        Assert.Contains("WikiItem(Clone) [button]", shop);
+        Assert.DoesNotContain("WikiItem(Clone) [button, off]", shop);
+        Assert.Contains("Title \"Drone\"", shop.Split("clicked Tab2")[1]);
 
         Assert.Contains("Infinity [button]", Game.Run(prefs, "wait 2\nscreen\n"));
     }

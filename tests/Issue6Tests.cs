@@ -31,7 +31,11 @@ public class Issue6Tests
         Assert.Empty(Object.FindObjectsOfType<AI_Enemy>());
 
         player.Do("click Start");
-        player.Do("wait 10");
+        // The wave progress stands still through the start delay, then falls as the waves come.
+        player.Do("wait 2.5");
+        Assert.Contains("Progress [slider 1]", player.Do("screen"));
+        player.Do("wait 7.5");
+        Assert.DoesNotContain("Progress [slider 1]", player.Do("screen"));
         Assert.NotEmpty(Object.FindObjectsOfType<AI_Enemy>());
         Assert.Equal(100f, DefenderObject.HP);
 
@@ -160,6 +164,26 @@ public class Issue6Tests
         float x = camera.position.x;
         player.Do("key d");
         Assert.True(camera.position.x > x);
+
+        // A drag to the right moves the camera left, unless a blocking collider is within 5 units there.
+        x = camera.position.x;
+        player.Do("drag 40 0");
+        Assert.True(camera.position.x < x);
+        var wall = new GameObject("Wall") { layer = 8 };
+        wall.AddComponent<BoxCollider>();
+        wall.transform.position = camera.position + camera.right * -3;
+        CameraControler.i.maskBlockForCamera = new LayerMask { value = 1 << 8 };
+        x = camera.position.x;
+        player.Do("drag 40 0");
+        Assert.Equal(x, camera.position.x, 4);
+
+        // Two fingers spread and turned zoom in and turn the camera; the wheel zooms out again.
+        player.Do("pinch 100 30");
+        Assert.Equal(20f, camera.eulerAngles.y, 1);
+        Assert.True(CameraControler.i.nowHeightCam < 20);
+        float height = CameraControler.i.nowHeightCam;
+        player.Do("wheel -1");
+        Assert.True(CameraControler.i.nowHeightCam > height);
 
         camera.position = new Vector3(60, 20, -14);
         player.Do("wait 1");

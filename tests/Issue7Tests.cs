@@ -301,5 +301,11 @@ public class Issue7Tests
         Assert.Equal(2f / 30, Time.deltaTime, 4);
         player.Do("click Speed");
         Assert.Equal(1f, Time.timeScale);
+        // Leaving through the pause window's Restart brings the normal speed back.
+        player.Do("click Speed");
+        player.Do("click Menu");
+        player.Do("wait 1");
+        player.Do("click Restart");
+        Assert.Equal(1f, Time.timeScale);
     }
 }

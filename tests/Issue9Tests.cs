@@ -122,15 +122,19 @@ public class Issue9Tests
     {
         Store.Reset();
         var player = MapShop(0);
+        var shop = Object.FindObjectOfType<UIShop>();
+        var task = typeof(UIShop).GetField("shopPurchaseTask", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
         player.Do("click Restore");
-        Assert.Contains("Store: restore purchases: nothing to restore", Game.Log.ToString());
+        Assert.Null(task.GetValue(shop));
 
         // A product the store reports ends the task too, and the shop can ask again.
         Store.RecordPurchase("immunity_pack");
         player.Do("click Restore");
+        Assert.Null(task.GetValue(shop));
         player.Do("click Restore");
         Store.Reset();
-        Assert.Equal(2, Game.Log.ToString().Split("Store: restore purchases: immunity_pack").Length - 1);
+        Assert.Null(task.GetValue(shop));
+        Assert.Contains("Title \"Drone\"", player.Do("click Tab2") + player.Do("screen"));
         Assert.DoesNotContain("Exception", Game.Log.ToString());
     }
 

@@ -77,6 +77,7 @@ namespace UnityEngine
                     case "set": { var (n, value) = NameAndRest(arg, "set takes a name and a value: set NAME VALUE"); Set(n, value); break; }
                     case "tap": Tap(arg); break;
                     case "key": Key(arg); break;
+                    case "drag": case "pinch": case "wheel": Gesture(verb, arg); break;
                     case "wait": Wait(arg); break;
                     case "screen": Screen(); break;
                     case "quit": return Quit();
@@ -87,7 +88,7 @@ namespace UnityEngine
                         if (f.Length < 2) throw new FormatException("field takes: field NAME COMPONENT FIELD VALUE");
                         Field(on, f[0], f[1], f.Length > 2 ? f[2] : "");
                         break;
-                    default: Print("error: unknown command '" + verb + "' (click, set, tap, key, wait, screen, quit, menu, field)"); break;
+                    default: Print("error: unknown command '" + verb + "' (click, set, tap, key, drag, pinch, wheel, wait, screen, quit, menu, field)"); break;
                 }
             }
             catch (Exception e) { Print("error: " + e.Message); }
@@ -200,6 +201,30 @@ namespace UnityEngine
             Input.Press(key);
             Print("pressed " + key);
             Frame();
+        }
+
+        // Over ten frames at the screen's centre: one finger dragged by DX DY pixels, two fingers (200 pixels apart)
+        // spread by SPREAD pixels and turned by DEGREES, or the mouse wheel turned by DELTA; then where the camera is.
+        void Gesture(string verb, string arg)
+        {
+            var a = arg.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).Select(Number).ToArray();
+            if (a.Length != (verb == "wheel" ? 1 : 2)) throw new FormatException("takes: drag DX DY, pinch SPREAD DEGREES, wheel DELTA");
+            var centre = new Vector2(UnityEngine.Screen.width / 2f, UnityEngine.Screen.height / 2f);
+            for (int f = 0; f <= 10; f++)
+            {
+                var phase = f == 0 ? TouchPhase.Began : TouchPhase.Moved;
+                var turn = (verb == "pinch" ? a[1] * f / 10 : 0) * Mathf.Deg2Rad;
+                var half = new Vector2(Mathf.Cos(turn), Mathf.Sin(turn)) * (100 + (verb == "pinch" ? a[0] * f / 20 : 0));
+                if (verb == "drag")
+                    Input.s_Touches = new[] { new Touch { position = centre + new Vector2(a[0], a[1]) * f / 10, deltaPosition = f == 0 ? Vector2.zero : new Vector2(a[0], a[1]) / 10, phase = phase } };
+                else if (verb == "pinch")
+                    Input.s_Touches = new[] { new Touch { position = centre - half, phase = phase }, new Touch { fingerId = 1, position = centre + half, phase = phase } };
+                else if (f > 0) Input.s_Axes["Mouse ScrollWheel"] = a[0] / 10;
+                Frame();
+            }
+            var cam = Camera.main;
+            Print(verb + " " + arg + (cam == null ? "" : "; camera at " + Num(cam.transform.position.x) + "," + Num(cam.transform.position.y) + "," +
+                Num(cam.transform.position.z) + " turned " + Num(Mathf.Round(cam.transform.eulerAngles.y) % 360)));
         }
 
         void Wait(string seconds)
