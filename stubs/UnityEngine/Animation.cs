@@ -30,8 +30,8 @@ namespace UnityEngine
     /// <summary>Keeps the parameters set by name. What the controller would do is given by a list of states (serialized,
     /// so a prefab can fill it): a state is entered when its parameter is a trigger that was set, or while its
     /// bool/int/float parameter equals its value, and on entry shows and hides the parts its clip would; a
-    /// trigger-entered state lasts its length, then the parameter-matched state (or the default state) follows. The default state has no tag, is finished (normalizedTime 1, length 0)
-    /// and answers IsName for any name.</summary>
+    /// trigger-entered state lasts its length, then the parameter-matched state (or the default state) follows. The
+    /// default state has no tag, is finished (normalizedTime 1, length 0) and answers IsName for any name.</summary>
     public class Animator : Behaviour
     {
         [Serializable]

@@ -213,12 +213,17 @@ namespace UnityEngine
             for (int f = 0; f <= 10; f++)
             {
                 var phase = f == 0 ? TouchPhase.Began : TouchPhase.Moved;
-                var turn = (verb == "pinch" ? a[1] * f / 10 : 0) * Mathf.Deg2Rad;
-                var half = new Vector2(Mathf.Cos(turn), Mathf.Sin(turn)) * (100 + (verb == "pinch" ? a[0] * f / 20 : 0));
                 if (verb == "drag")
-                    Input.s_Touches = new[] { new Touch { position = centre + new Vector2(a[0], a[1]) * f / 10, deltaPosition = f == 0 ? Vector2.zero : new Vector2(a[0], a[1]) / 10, phase = phase } };
+                {
+                    var step = new Vector2(a[0], a[1]) / 10;
+                    Input.s_Touches = new[] { new Touch { position = centre + step * f, deltaPosition = f == 0 ? Vector2.zero : step, phase = phase } };
+                }
                 else if (verb == "pinch")
+                {
+                    float turn = a[1] * f / 10 * Mathf.Deg2Rad;
+                    var half = new Vector2(Mathf.Cos(turn), Mathf.Sin(turn)) * (100 + a[0] * f / 20);
                     Input.s_Touches = new[] { new Touch { position = centre - half, phase = phase }, new Touch { fingerId = 1, position = centre + half, phase = phase } };
+                }
                 else if (f > 0) Input.s_Axes["Mouse ScrollWheel"] = a[0] / 10;
                 Frame();
             }
