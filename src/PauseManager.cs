@@ -14,6 +14,7 @@ public class PauseManager : MonoBehaviour
     public static float timeOnPause = 0;
     public static event Action<bool> onChangePause;
     private static bool isPaused;
+    private static readonly List<MonoBehaviour> pausedTargets = new List<MonoBehaviour>();
     /// <summary>
     /// Game time minus all paused time. While paused it stays frozen at the moment the pause began.
     /// </summary>
@@ -40,14 +41,15 @@ public class PauseManager : MonoBehaviour
 
             isPaused = value;
             // An exception from enabling or disabling a component is logged, so the timing and
-            // event below still run.
+            // event below still run. Resuming enables only what the pause disabled.
             try
             {
-                foreach (var component in FindAllTargets())
+                foreach (var component in value ? FindAllTargets() : pausedTargets.ToArray())
                 {
-                    if (component != null)
+                    if (component != null && component.enabled == value)
                     {
                         component.enabled = !value;
+                        if (value) pausedTargets.Add(component);
                     }
                 }
             }
@@ -62,6 +64,7 @@ public class PauseManager : MonoBehaviour
             }
             else
             {
+                pausedTargets.Clear();
                 timeOnPlay = Time.time;
                 // Accumulates this pause's length; e.g. paused at 10s and resumed at 14s adds 4.
                 timeInPaused += timeOnPlay - timeOnPause;

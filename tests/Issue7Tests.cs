@@ -273,6 +273,22 @@ public class Issue7Tests
     }
 
     [Fact]
+    public void ContinueLeavesAScriptThatWasOffBeforeThePauseOff()
+    {
+        var player = Battle();
+        player.Do("click Start");
+        player.Do("wait 10");
+        var held = Object.FindObjectOfType<AI_Enemy>();
+        held.enabled = false;
+        player.Do("click Menu");
+        player.Do("wait 0.1");
+        player.Do("click Continue");
+        player.Do("wait 0.1");
+        Assert.False(PauseManager.IsPaused);
+        Assert.False(held.enabled);
+    }
+
+    [Fact]
     public void RestartReloadsTheLevelAndExitGoesToTheMapOfTheMode()
     {
         var player = Battle();
