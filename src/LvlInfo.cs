@@ -468,7 +468,7 @@ public static class DigMetods
     /// <param name="targetTimeScale">TimeScale на котором закончится изменение</param>
     public static IEnumerator CorontineChangeTimeScale(float time, float targetTimeScale)
     {
-        float countSteps = time * Time.deltaTime;
+        float countSteps = time / Time.deltaTime;
         float startTimeScale = Time.timeScale;
         for (int i = 0; i < countSteps; i++)
         {

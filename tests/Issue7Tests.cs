@@ -309,6 +309,15 @@ public class Issue7Tests
     }
 
     [Fact]
+    public void TheTimeScaleChangeReachesItsTarget()
+    {
+        var player = Game.Start();
+        Object.FindObjectOfType<DontDestroyController>().StartCoroutine(DigMetods.CorontineChangeTimeScale(1, 2));
+        player.Do("wait 2");
+        Assert.Equal(2f, Time.timeScale);
+    }
+
+    [Fact]
     public void TheSpeedButtonDoublesGameTimeAndHalvesItBack()
     {
         var player = Battle();
