@@ -124,7 +124,7 @@ public class DamageReceiver : MonoBehaviour
 
         var normalTime = timeBurning - (PauseManager.time - timeStartBurning);
 
-        if (normalTime * damage <= numDamageBonus)
+        if (normalTime * damageBurning <= numDamageBonus)
         {
             isBurning = true;
             damageBurning = damage;

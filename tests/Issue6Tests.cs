@@ -243,6 +243,19 @@ public class Issue6Tests
     }
 
     [Fact]
+    public void AStrongerBurnReplacesAWeakerOneThatHasLessDamageLeft()
+    {
+        var player = Battle();
+        var ameba = Monster(0, -3, 0);         // defence 0
+        player.Do("wait 0.1");
+        // 3 s left at 5 a second (15) give way to 2 s at 10 (20).
+        ameba.damageReceiver.ApplyBurning(3, 5);
+        ameba.damageReceiver.ApplyBurning(2, 10);
+        player.Do("wait 0.1");
+        Assert.Equal(90f, ameba.damageReceiver.HP, 3);
+    }
+
+    [Fact]
     public void WaveMonstersHaveTheirHealthScaledByEnergyWaveAndMode()
     {
         foreach (var (mode, complexity) in new[] { (LvlState.easy, 0.005f), (LvlState.hard, 0.009f) })
