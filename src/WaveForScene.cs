@@ -23,8 +23,7 @@ public class WaveForScene {
         get
         {
             // The wave lasts as long as its longest point, start delay and end delay included.
-            // This throws if activeSpawns is empty.
-            _timeWaves = activeSpawns.Max(a => a.timeWaveFull);
+            _timeWaves = activeSpawns.Select(a => a.timeWaveFull).DefaultIfEmpty().Max();
             return _timeWaves;
         }
     }
