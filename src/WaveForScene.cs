@@ -120,9 +120,8 @@ public class WaveForScene {
             else
                 spawns.Add(new WaveForPoint());
         }
-        // Rebuilt only when the count changes, so a different selection with the same count keeps
-        // the old mapping.
-        if (activeSpawns.Count != activPoints.Count)
+        // Rebuilt when the selection changes; each active spawn carries its point's name.
+        if (!activeSpawns.Select(a => a.name).SequenceEqual(activPoints.Select(p => p.name)))
         {
             activeSpawns.Clear();
             for (int i = 0; i < availabelPoints.Count; i++)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -253,6 +255,22 @@ public class Issue6Tests
         ameba.damageReceiver.ApplyBurning(2, 10);
         player.Do("wait 0.1");
         Assert.Equal(90f, ameba.damageReceiver.HP, 3);
+    }
+
+    [Fact]
+    public void AnotherChoiceOfAsManySpawnPointsTakesTheirOwnSettings()
+    {
+        Battle();
+        var system = Object.FindObjectOfType<DefaultModeSpawnSystem>();
+        system.points = new[] { system.transform.Find("P0"), system.transform.Find("P1") };
+        var wave = system.waves[0];
+        wave.availabelPoints = new List<bool> { true, false };
+        system.ReCalculateSizeArray();
+        wave.spawns[1].countMonsters = 7;
+        wave.availabelPoints = new List<bool> { false, true };
+        system.ReCalculateSizeArray();
+        Assert.Equal("P1", wave.activeSpawns.Single().name);
+        Assert.Equal(7, wave.activeSpawns[0].countMonsters);
     }
 
     [Fact]
