@@ -17,9 +17,7 @@ public class SpawnSystemManager
     {
         if (CurrentSpawnSystem != null)
         {
-            // This destroys the BaseSpawnSystem component, not the GameObject that was
-            // instantiated for it.
-            GameObject.Destroy(CurrentSpawnSystem);
+            GameObject.Destroy(CurrentSpawnSystem.gameObject);
         }
 
         // The active scene name must be present in ResourceLoader.LevelNames, or no spawn system
