@@ -67,7 +67,6 @@ public class WaveForPoint
     public IEnumerator StartWaveProgramm()
     {
         yield return baseSpawnSystem.StartCoroutine(DigMetods.WaitTimeIfEnable(baseSpawnSystem, timeDeleyStart));
-        // monstersID stays null if no monster was enabled at Setup, and this loop then fails.
         for (int i = 0; i < monstersID.Length; i++)
         {
             waveProgress = (float)i / monstersID.Length;
@@ -116,7 +115,10 @@ public class WaveForPoint
         var arrayIndexNeedAvailableMonsters = availableMonsters.Select((a, index) => new { a, index }).Where(x => (x.a == true)).Select(x => x.index).ToList();
 
         if (arrayIndexNeedAvailableMonsters.Count == 0)
+        {
+            monstersID = new int[0];
             return;
+        }
         if (arrayIndexNeedAvailableMonsters.Count == 1)
         {
             monstersID = new int[countMonsters];
