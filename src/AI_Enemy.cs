@@ -50,6 +50,8 @@ public class AI_Enemy : MonoBehaviour, IDamaged
 
     private float startSpeedMove;
 
+    private float slowSpeedMove;
+
     public float speedAttack = 1f;
 
     public float timeWaintToAttack = 1f;
@@ -214,13 +216,12 @@ public class AI_Enemy : MonoBehaviour, IDamaged
             }
         }
 
-        // Both expiry checks restore the base speed, so when a stun ends it also ends any slow
-        // that is running.
+        // A stun that ends returns to the slow speed while a slow runs, else to the base speed.
         if (isStuning && PauseManager.time > timeStartStuning + timeStuning)
         {
             isStuning = false;
 
-            this.speedMove = this.startSpeedMove;
+            this.speedMove = isSlowMove ? this.slowSpeedMove : this.startSpeedMove;
         }
 
         if (isSlowMove && PauseManager.time > timeStartSlowMove + timeSlowMove)
@@ -299,7 +300,7 @@ public class AI_Enemy : MonoBehaviour, IDamaged
             this.timeStartSlowMove = PauseManager.time;
             this.timeSlowMove = time;
 
-            this.speedMove = newSpeed;
+            this.speedMove = this.slowSpeedMove = newSpeed;
             this.isSlowMove = true;
         }
     }
