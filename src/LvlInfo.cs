@@ -278,7 +278,7 @@ public static class DigMetods
 
     public static float AngleDifferenceVectors(Vector3 oldDirection, Vector3 newDirection)
     {
-        Vector2 perpendicular = Vector3.Cross(Vector3.up, newDirection);
+        Vector3 perpendicular = Vector3.Cross(Vector3.up, newDirection);
 
         float angle = Vector3.Angle(oldDirection, newDirection);
         float sign = Vector3.Dot(oldDirection, perpendicular) > 0 ? 1 : -1;
@@ -300,7 +300,7 @@ public static class DigMetods
 
     public static float InvertValue(float value)
     {
-        float newValue = value * InvertSign(value);
+        float newValue = Mathf.Abs(value) * InvertSign(value);
 
         return newValue;
     }

@@ -15,6 +15,15 @@ public class RulesTests
     }
 
     [Fact]
+    public void AVectorTurnedAQuarterToTheLeftGivesAPositiveAngleWhereverItPoints()
+    {
+        Assert.Equal(2f, DigMetods.InvertValue(-2f));
+        Assert.Equal(new Vector2(0, 1), DigMetods.PerpendicularForVector(new Vector2(-1, 0)));
+        Assert.Equal(90f, DigMetods.AngleDifferenceVectors(new Vector2(0, 1), new Vector2(-1, 0)), 3);
+        Assert.Equal(90f, DigMetods.AngleDifferenceVectors(Vector3.back, Vector3.right), 3);
+    }
+
+    [Fact]
     public void SecondsBecomeATimeSpanWithoutFractions()
     {
         Assert.Equal(new TimeSpan(1, 2, 5), 3725.9f.SecondsToTimeSpan());
