@@ -85,9 +85,10 @@ public class CameraShake : MonoBehaviour
                 originRotation.w + Random.Range(-now_power * coeff_rotation_power, now_power * coeff_rotation_power));
             }
 
-            // The last frame can leave now_power slightly below zero, and the camera keeps that
-            // frame's offset until the next Play or pause.
+            // The last frame can leave now_power slightly below zero; the camera then goes back to
+            // its origin.
             now_power -= power_smoothing * Time.deltaTime;
+            if (now_power <= 0) Stop();
         }
     }
     /// <summary>

@@ -52,11 +52,11 @@ public class CameraViewScale : MonoBehaviour
         }
         else
         {
-            // A narrower screen keeps full width, and height shrinks by the ratio shortfall times
-            // height. Example: 1024x768 has ratio 1.333, so c is about 0.267 and height about 563.
+            // A narrower screen keeps full width, and height shrinks by the ratio shortfall's share
+            // of the ratio. Example: 1024x768 has ratio 1.333, so c is about 0.267 and height 640.
             float d = requiredResolution.width / requiredResolution.height;
             float c = this.scaleProportion.x - d;
-            portionHeight = requiredResolution.height - requiredResolution.height * c;
+            portionHeight = requiredResolution.height - requiredResolution.height * c / this.scaleProportion.x;
             portionWidth = requiredResolution.width;
         }
         float x = Screen.width/2-portionWidth/2f;
@@ -64,7 +64,7 @@ public class CameraViewScale : MonoBehaviour
         Rect resultLocalRect = new Rect(x, posY, portionWidth, portionHeight);
         GetComponent<Camera>().pixelRect = resultRect = resultLocalRect;
 
-        // Also sets the window resolution to the viewport size, in fullscreen.
-        Screen.SetResolution((int) resultLocalRect.width, (int) resultLocalRect.height, true);
+        // Also keeps the window fullscreen at the screen's own size, so the viewport stays on it.
+        Screen.SetResolution((int) requiredResolution.width, (int) requiredResolution.height, true);
     }
 }

@@ -190,6 +190,30 @@ public class Issue6Tests
         Assert.True(camera.position.x < 60);
     }
 
+    [Fact]
+    public void AShakeEndsWhereItBeganAndTheLetterboxKeepsItsRatioOnTheScreen()
+    {
+        var player = Game.Start();
+        var camera = new GameObject("ShakeCamera");
+        camera.AddComponent<Camera>();
+        var shake = camera.AddComponent<CameraShake>();
+        camera.transform.localPosition = new Vector3(1, 2, 3);
+        player.Do("wait 0.1");
+        shake.Play(0.25f);
+        player.Do("wait 1");
+        Assert.Equal(new Vector3(1, 2, 3), camera.transform.localPosition);
+
+        // 1280x720 at 1.6 is letterboxed at the sides, 4:3 at the top and bottom.
+        var scale = camera.AddComponent<CameraViewScale>();
+        player.Do("wait 0.1");
+        Assert.Equal((64f, 1152f, 1280), (scale.resultRect.x, scale.resultRect.width, Screen.width));
+        Screen.SetResolution(1024, 768, true);
+        scale.isRealTimeScale = true;
+        player.Do("wait 0.1");
+        Assert.Equal(640f, scale.resultRect.height, 2);
+        Assert.Equal(64f, scale.resultRect.y, 2);
+    }
+
     // Rules
 
     [Fact]
