@@ -41,11 +41,11 @@ public class LevelLoader : MonoBehaviour
     {
         get
         {
-            // With a positive minTimeLoading, progress is elapsed time over that duration: 1 s of
-            // 2 gives 0.5. Otherwise it is scene progress over 0.9, because async progress holds
-            // at 0.9 until activation.
+            // Progress is scene progress over 0.9, because async progress holds at 0.9 until
+            // activation. With a positive minTimeLoading, it is also held to elapsed time over that
+            // duration: 1 s of 2 gives at most 0.5.
             float progress = minTimeLoading > 0
-                ? (Time.time - timeStartLoad)/minTimeLoading
+                ? Mathf.Min((Time.time - timeStartLoad)/minTimeLoading, loadingProgress.progress/0.9f)
                 : loadingProgress.progress/0.9f;
             return progress;
         }
@@ -118,6 +118,7 @@ public class LevelLoader : MonoBehaviour
     private void Load(int number)
     {
         timeStartLoad = Time.time;
+        previeValueProgress = 0;
         loadingScreen = ApplicationManager.Instance.UIManager.ShowScreen<UILevelLoader>();
 
         if (OnStartLoad != null)

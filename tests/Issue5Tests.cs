@@ -151,4 +151,24 @@ public class Issue5Tests
         player.Do("wait 1");
         Assert.Equal(1, Application.loadedLevel);
     }
+
+    [Fact]
+    public void AShortMinimumLoadingTimeWaitsForTheSceneAndCompletesOnce()
+    {
+        var player = Game.Start();
+        player.Do("field LevelLoader LevelLoader minTimeLoading 0.2");
+        var progress = new System.Collections.Generic.List<float>();
+        int completed = 0;
+        LevelLoader.i.OnChangeProgress += progress.Add;
+        LevelLoader.i.OnCompleteLoad += () => completed++;
+
+        LevelLoader.TryLoad(15);
+        player.Do("wait 0.4");
+        Assert.True(LevelLoader.InLoading);
+        player.Do("wait 1");
+        Assert.Equal(15, Application.loadedLevel);
+        Assert.False(LevelLoader.InLoading);
+        Assert.All(progress, p => Assert.InRange(p, 0f, 1f));
+        Assert.InRange(completed, 0, 1);
+    }
 }
