@@ -75,7 +75,7 @@ public class LvlLoadScreenNormalController : LvlLoadScreenBaseController
 
     private void OnSelectDifficult(LvlStartButtonController newSelectedButton)
     {
-        if (selectedButton != null)
+        if (selectedButton != null && selectedButton != newSelectedButton)
         {
             selectedButton.UnselectButton();
         }

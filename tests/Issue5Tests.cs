@@ -28,6 +28,9 @@ public class Issue5Tests
         Assert.Contains("Easy [button]\n    Start [button]", start.Replace("\r", ""));
         Assert.Contains("Medium [button, off]", start);
         Assert.Contains("Hard [button, off]", start);
+        // Clicking the selected difficulty again keeps it selected.
+        player.Do("click Easy");
+        Assert.Contains("Easy [button]\n    Start [button]", player.Do("screen").Replace("\r", ""));
 
         player.Do("click Easy/Start");
         player.Do("wait 2");
