@@ -64,12 +64,13 @@ public class UIWikiGroup : MonoBehaviour
         }
         if (count < items.Count)
         {
-            // Excess views are destroyed, but their entries stay in the list, so the loops below
-            // still reach them.
+            // Excess views are destroyed and their entries removed, so the loops below reach only
+            // count views.
             for (int q = count; q < items.Count; q++)
             {
                 Destroy(items[q].gameObject);
             }
+            items.RemoveRange(count, items.Count - count);
         }
 
         if (type == ContentType.Tower)

@@ -171,6 +171,11 @@ public class Issue9Tests
         var spell = player.Do("screen");
         Assert.Contains("Title \"Defibrillator\"", spell);
         Assert.DoesNotContain("Amoeba", spell);
+        // A group filled again with a type of fewer entries keeps only that many items.
+        var monsters = Object.FindObjectOfType<UiWiki>().monstersGroup;
+        monsters.InitSource(ContentType.Spell);
+        player.Do("wait 0.1");
+        Assert.Equal(4, monsters.GetComponentsInChildren<WikiShowed>(true).Length);
 
         player.Do("click UIWiki/Close");
         player.Do("wait 1");
