@@ -51,16 +51,16 @@ public class UISkillsController : MonoBehaviour
 
     private void OnChangedSpellAvailability(int arg)
     {
-        skills[arg].SetButtonSkillState(isSkillAvailable(arg), StaticBaseInformation.instance.spells[skills[arg].IdInStaticBaseInformation].cost);
+        foreach (UiSkillButton skill in skills.FindAll(s => s.IdInStaticBaseInformation == arg))
+            skill.SetButtonSkillState(isSkillAvailable(arg), StaticBaseInformation.instance.spells[arg].cost);
     }
 
     void OnResourcessChanged(int arg1, int arg2)
     {
         for (int i = 0; i < skills.Count; i++)
         {
-            // Position i is passed as the spell index, so each button's state matches its own
-            // spell only while list position equals IdInStaticBaseInformation.
-            skills[i].SetButtonSkillState(isSkillAvailable(i), StaticBaseInformation.instance.spells[skills[i].IdInStaticBaseInformation].cost);
+            // Each button's state is computed for its own spell.
+            skills[i].SetButtonSkillState(isSkillAvailable(skills[i].IdInStaticBaseInformation), StaticBaseInformation.instance.spells[skills[i].IdInStaticBaseInformation].cost);
         }
     }
 

@@ -230,6 +230,18 @@ public class Issue7Tests
     }
 
     [Fact]
+    public void ASkillButtonShowsTheStateOfItsOwnSpell()
+    {
+        // A skills bar whose Shocker also casts the vaccine: its buttons are no longer in spell order.
+        var player = Battle("lockSpell1");
+        player.Do("field Skills/Shocker UiSkillButton idInStaticBaseInformation 2");
+        var skills = Object.Instantiate(GameObject.Find("Skills"));
+        player.Do("click Start");
+        player.Do("wait 1");
+        Assert.True(skills.transform.Find("PowerBoost").GetComponent<UnityEngine.UI.Button>().interactable);
+    }
+
+    [Fact]
     public void ASpellIsRefusedForWantOfEnergyAndOfferedForImmunitiesWhenThereAreSome()
     {
         var player = Battle("lockSpell2", "lockSpell3");
