@@ -37,7 +37,7 @@ public class HpBar : MonoBehaviour
         float Offset = (currentValueTransform.localPosition.x - (currentValueTransform.localScale.x / 2)) - oldLocalPos;
 
         //Перемещаем полоску в соответствии со сдвигом
-        currentValueTransform.localPosition = new Vector3(currentValueTransform.localPosition.x + Offset,
+        currentValueTransform.localPosition = new Vector3(currentValueTransform.localPosition.x - Offset,
             currentValueTransform.localPosition.y, currentValueTransform.localPosition.z);
     }
 

@@ -204,7 +204,10 @@ public class Issue6Tests
 
         Assert.True(ahead.damageReceiver.HP < ahead.damageReceiver.startHP);
         // The monster's header shows what is left of its health.
-        Assert.Equal(ahead.damageReceiver.coeff_HP, ahead.GetComponentInChildren<HpBar>().transform.Find("Value").localScale.x, 3);
+        var bar = ahead.GetComponentInChildren<HpBar>().transform.Find("Value");
+        Assert.Equal(ahead.damageReceiver.coeff_HP, bar.localScale.x, 3);
+        // Its bar keeps its left edge where the full bar's was.
+        Assert.Equal(-0.5f, bar.localPosition.x - bar.localScale.x / 2, 3);
         Assert.Equal(near.damageReceiver.startHP, near.damageReceiver.HP);
         Assert.Equal(away.damageReceiver.startHP, away.damageReceiver.HP);
     }
