@@ -17,6 +17,18 @@ public class StandartModeMenuController : MonoBehaviour
 
     #region UnityEvents
 
+    private void OnEnable()
+    {
+        // The first enable comes before Start, which subscribes; later ones undo OnDisable.
+        if (_buttonList != null)
+        {
+            foreach (var button in _buttonList)
+            {
+                button.StateChoosed += OnButtonPressed;
+            }
+        }
+    }
+
     private void OnDisable()
     {
         if (_buttonList != null)
