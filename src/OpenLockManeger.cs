@@ -522,11 +522,12 @@ public class OpenLockManeger : MonoBehaviour
             
         }
         /// <summary>
-        /// Copies the source array onto itself, so the new instance's arrays stay unset.
+        /// Copies the source's tower and spell arrays.
         /// </summary>
         public OpenLock(OpenLock sorceComponent)
         {
-            sorceComponent.isLockTowers.CopyTo(sorceComponent.isLockTowers, 0);
+            isLockTowers = (bool[])sorceComponent.isLockTowers.Clone();
+            isLockSpells = (bool[])sorceComponent.isLockSpells.Clone();
         }
         /// <summary>
         /// Pads new slots with false and truncates extra ones when the tower or spell catalogue
@@ -599,9 +600,9 @@ public class OpenLockManeger : MonoBehaviour
 
         public bool isLockLevel = true;
 
-        public bool[] isLockTowers;
+        public bool[] isLockTowers = new bool[0];
 
-        public bool[] isLockSpells;
+        public bool[] isLockSpells = new bool[0];
 
         public bool isWasCompleted;
         #endregion Полня
@@ -639,7 +640,7 @@ public class OpenLockManeger : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes PlayerPrefs only. The in-memory Level is not updated until LoadLocked runs again.
+    /// Writes PlayerPrefs and the in-memory Level.
     /// </summary>
     public static bool SetTowerDefendSystemUpgradeState(DefenderObject.DefendSystem system, byte? state)
     {
@@ -647,6 +648,7 @@ public class OpenLockManeger : MonoBehaviour
             return false;
 
         PlayerPrefs.SetInt(keysDefendSystems[system],state.Value);
+        i.unlockedDefendSystems.FirstOrDefault(arg => arg.TypeOfSystem == system).Level = state;
         return true;
     }
 
