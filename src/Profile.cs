@@ -270,7 +270,7 @@ public class Profile : MonoBehaviour
 
     public static void ChangeDonateMoney(int count, float timeProgramm = 2)
     {
-        i.StartCoroutine(ProgrammChangeDonateMoney(count, timeProgramm = 3f));
+        i.StartCoroutine(ProgrammChangeDonateMoney(count, timeProgramm));
     }
 
     /// <summary>
@@ -294,8 +294,8 @@ public class Profile : MonoBehaviour
         _donateMoney.Value -= summCountMoney;
         _donateMoney.Value += count;
 
-        // The (int) cast truncates, while the property setter rounds up.
-        PlayerPrefs.SetInt(keyDonateMoney,(int)_donateMoney.Value);
+        // Rounds to the nearest whole, so float error in the sums does not lose a coin.
+        PlayerPrefs.SetInt(keyDonateMoney,Mathf.RoundToInt(_donateMoney.Value));
     }
         
 
