@@ -292,6 +292,9 @@ public class UIBattleInterface : UIBaseScreen
 
     public void OnShowNewContentButtonClicked()
     {
+        // The auto-hide has already cleared newContent while the button's hide animation plays.
+        if (newContent == null)
+            return;
         // Cancelling the auto-hide keeps newContent set, so no other hint replaces it while the
         // wiki is open.
         CancelInvoke();
