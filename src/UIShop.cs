@@ -613,11 +613,10 @@ public class UIShop : WindowDialog, ITranslatable
             mainScroll.SetActive(true);
         }
 
-        // StopCoroutine on a freshly created enumerator does not match the running one. The
-        // earlier timer keeps going, and the Time.time check in ScrollShower is what stops it from
-        // hiding the bar early.
-        StopCoroutine(ScrollShower());
-        StartCoroutine(ScrollShower());
+        // Started and stopped by name, so the earlier timer is stopped and only the last scroll's
+        // timer hides the bar.
+        StopCoroutine("ScrollShower");
+        StartCoroutine("ScrollShower");
     }
 
 
