@@ -24,7 +24,7 @@ public class LvlScreenConfig : MonoBehaviour
         return true;
     }
 
-    void OnDisable()
+    void OnDestroy()
     {
         if(_instanse == this)
             _instanse = null;

@@ -14,7 +14,9 @@ public class MonoBehaviourEventsForEditor : MonoBehaviour
 
     public void Awake()
     {
-        DontDestroyOnLoad(gameObject);
+        // Objects are kept across scene loads only in play mode; edit mode does not allow it.
+        if (Application.isPlaying)
+            DontDestroyOnLoad(gameObject);
     }
 
     public void OnLevelWasLoaded(int level)

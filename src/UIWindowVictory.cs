@@ -59,10 +59,10 @@ public sealed class UIWindowVictory : WindowDialog, ITranslatable
         var t = new TimeSpan(0, 0, (int)TimeLevel);
         textTimeLevel.text = string.Format("{0} : {1}", (short)t.TotalMinutes, ((short)t.Seconds).ToString("00"));
 
-        // A bonus of zero or less hides the bonus text. Nothing here re-enables it, so it stays
-        // hidden on later Setups of this instance.
+        // A bonus of zero or less hides the bonus text; a positive bonus shows it again.
         if (CountDonateMoneyAdd > default(int))
         {
+            textVictoryBonus.gameObject.SetActive(true);
             // translatableElements[0].text must contain a {0} placeholder for the bonus amount.
             textVictoryBonus.text = string.Format(translatableElements[0].text, CountDonateMoneyAdd.ToString());
         }  else textVictoryBonus.gameObject.SetActive(false);
