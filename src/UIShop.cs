@@ -174,7 +174,7 @@ public class UIShop : WindowDialog, ITranslatable
 
         // This starts the hide timer, so the scroll indicator disappears hideScrollInterval
         // seconds after the window opens.
-        StartCoroutine(ScrollShower());
+        StartCoroutine("ScrollShower");
     }
     private void OnDisable()
     {
