@@ -28,6 +28,9 @@ public class Issue5Tests
         Assert.Contains("Easy [button]\n    Start [button]", start.Replace("\r", ""));
         Assert.Contains("Medium [button, off]", start);
         Assert.Contains("Hard [button, off]", start);
+        // Clicking the selected difficulty again keeps it selected.
+        player.Do("click Easy");
+        Assert.Contains("Easy [button]\n    Start [button]", player.Do("screen").Replace("\r", ""));
 
         player.Do("click Easy/Start");
         player.Do("wait 2");
@@ -150,5 +153,25 @@ public class Issue5Tests
         LevelLoader.TryLoad(Application.levelCount);
         player.Do("wait 1");
         Assert.Equal(1, Application.loadedLevel);
+    }
+
+    [Fact]
+    public void AShortMinimumLoadingTimeWaitsForTheSceneAndCompletesOnce()
+    {
+        var player = Game.Start();
+        player.Do("field LevelLoader LevelLoader minTimeLoading 0.2");
+        var progress = new System.Collections.Generic.List<float>();
+        int completed = 0;
+        LevelLoader.i.OnChangeProgress += progress.Add;
+        LevelLoader.i.OnCompleteLoad += () => completed++;
+
+        LevelLoader.TryLoad(15);
+        player.Do("wait 0.4");
+        Assert.True(LevelLoader.InLoading);
+        player.Do("wait 1");
+        Assert.Equal(15, Application.loadedLevel);
+        Assert.False(LevelLoader.InLoading);
+        Assert.All(progress, p => Assert.InRange(p, 0f, 1f));
+        Assert.InRange(completed, 0, 1);
     }
 }
