@@ -177,8 +177,8 @@ public class DronController : MonoBehaviour, IDefendSystem
 
     private DronState _state;
     /// <summary>
-    /// On leaving Attack the beam object is hidden. On any other change the damage coroutine loop
-    /// is stopped. The wait timer restarts on every change.
+    /// On leaving Attack the beam object is hidden. On every change the damage coroutine loop is
+    /// stopped and the wait timer restarts.
     /// </summary>
     public DronState State
     {
@@ -191,11 +191,8 @@ public class DronController : MonoBehaviour, IDefendSystem
             {
                 attackPoint.gameObject.SetActive(false);
             }
-            else
-            {
-                // This ends the ProgrammApplyImpacts loop after its current wait.
-                isAttackNow = false;
-            }
+            // This ends the ProgrammApplyImpacts loop after its current wait.
+            isAttackNow = false;
 
             _state = value;
             _waitTime = 0;
@@ -243,16 +240,16 @@ public class DronController : MonoBehaviour, IDefendSystem
 
         floorHeight = Tower.position.y;
         FlyHeight = floorHeight + _flyHeight;
-        // Patrol points are set only in battle levels. Elsewhere points stays null, and Start and
-        // Update index into it.
+        // Patrol points come from the tower; only in battle levels does the drone start above the
+        // camera.
+        points = DefenderObject.i.GetPatrolPoints();
+        for (byte i = 0; i < points.Length; i++)
+        {
+            // Points are moved to flight height so FlyToPoint stays level.
+            points[i].y = FlyHeight;
+        }
         if (ApplicationManager.CurrentTypeLevel == TypeLevel.battle)
         {
-            points = DefenderObject.i.GetPatrolPoints();
-            for (byte i = 0; i < points.Length; i++)
-            {
-                // Points are moved to flight height so FlyToPoint stays level.
-                points[i].y = FlyHeight;
-            }
             transform.position = new Vector3(Camera.main.transform.position.x, FlyHeight, Camera.main.transform.position.z);
         }
 
@@ -397,9 +394,9 @@ public class DronController : MonoBehaviour, IDefendSystem
     #region Движение
     private void GetRandomTarget()
     {
-        // The int overload of Random.Range excludes the maximum, so the last patrol point is never
-        // picked. It can return the current point.
-        byte t = (byte)UnityEngine.Random.Range(0, points.Length - 1);
+        // The int overload of Random.Range excludes the maximum, so any patrol point can be picked,
+        // the current one too.
+        byte t = (byte)UnityEngine.Random.Range(0, points.Length);
         targetPoint = t;
     }
 
@@ -435,7 +432,7 @@ public class DronController : MonoBehaviour, IDefendSystem
             targetPoint = FindNearPoint(attackTarget.position);
             State = DronState.FlyToAttack;
         }
-        else if (State == DronState.Attack && attackTarget == null)
+        else if ((State == DronState.Attack || State == DronState.FlyToAttack) && attackTarget == null)
         {
             State = DronState.Wait;
             attackPoint.gameObject.SetActive(false);
@@ -635,9 +632,7 @@ public class DronController : MonoBehaviour, IDefendSystem
             {
                 t = i;
                 tDistance = Vector3.Distance(points[i], Tower.position);
-                continue;
             }
-            break;
         }
         return t;
     }

@@ -97,8 +97,8 @@ public class MineSystem : MonoBehaviour, IDefendSystem
     }
 
     /// <summary>
-    /// An upgrade of this system replaces every mine with a fresh set built from the new level's
-    /// data.
+    /// An upgrade of this system replaces every mine with a fresh set and the detector with one
+    /// built from the new level's data.
     /// </summary>
     void OnUpgradeStateChanged(DefenderObject.DefendSystem upgradedSystemType, byte level)
     {
@@ -115,6 +115,8 @@ public class MineSystem : MonoBehaviour, IDefendSystem
         LoadtDefinitionsToCach();
 
         InstatiateNewMines();
+
+        enemyDetector = new MinesEnemyDetector(DefenderObject.i.Tower, cachedMinesSystemInfo.MinesActivateRadius);
     }
 
     #region IDefendSystem impelentation
@@ -241,7 +243,7 @@ public class MineSystem : MonoBehaviour, IDefendSystem
 
         mines.Remove(mine);
 
-        Destroy(mine);
+        Destroy(mine.gameObject);
     }
 
     [ContextMenu("respawn mines level 2")]

@@ -28,11 +28,11 @@ public class MinesPositionsGenerator
             {
                 distance = Vector3.Distance(item.arrayPoints[i].position, tower);
 
-                // The absolute gap is compared against the signed value stored below, so after a
-                // point inside the ring only a closer-to-zero or more-inside gap wins.
+                // The point whose distance to the tower is nearest the ring's radius, inside or out,
+                // wins.
                 if (Mathf.Abs(distance - minesStayRadius) < minDistance)
                 {
-                    minDistance = distance - minesStayRadius;
+                    minDistance = Mathf.Abs(distance - minesStayRadius);
                     resultPoint = item.arrayPoints[i].position;
                 }
             }
@@ -47,7 +47,7 @@ public class MinesPositionsGenerator
             minDistance = float.MaxValue;
         }
 
-        // Adds at most one point, even when several are missing; an empty list makes Random.Range
+        // Adds copies of random points until there are minPoints; an empty list makes Random.Range
         // return 0 and the index throws.
         pointsForCalculateCenter = this.AddPointsToMinValue(pointsForCalculateCenter, minPoints);
 
@@ -72,7 +72,7 @@ public class MinesPositionsGenerator
     }
 
     /// <summary>
-    /// Добивает недостающую точку на основе рандома.
+    /// Добивает недостающие точки на основе рандома.
     /// </summary> 
     private List<Vector3> AddPointsToMinValue(List<Vector3> sourcePointsList, int minPoints)
     {
@@ -84,13 +84,13 @@ public class MinesPositionsGenerator
         Vector3 point = sourcePointsList[UnityEngine.Random.Range(0, sourcePointsList.Count)];
         sourcePointsList.Add(new Vector3(point.x, point.y, point.z));
 
-        return sourcePointsList;
+        return this.AddPointsToMinValue(sourcePointsList, minPoints);
     }
 
     /// <summary>
     /// Repeats until every pair is at least minDistanceBetweenMines apart, each time pushing a
-    /// point a full min distance away from its neighbour; points that coincide give a zero
-    /// direction and never separate.
+    /// point a full min distance away from its neighbour; of two points that coincide, the first
+    /// is pushed forward.
     /// </summary>
     private List<Vector3> NormalizeDistances(List<Vector3> pointsForNormalize, float minDistanceBetweenMines)
     {
@@ -113,7 +113,8 @@ public class MinesPositionsGenerator
                     {
                         needRecales = true;
 
-                        pointsForNormalize[i] += Vector3.Normalize(pointsForNormalize[i] - pointsForNormalize[y]) * minDistanceBetweenMines;
+                        Vector3 away = pointsForNormalize[i] - pointsForNormalize[y];
+                        pointsForNormalize[i] += Vector3.Normalize(away == Vector3.zero ? Vector3.forward : away) * minDistanceBetweenMines;
                     }
                 }
             }

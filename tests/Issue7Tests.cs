@@ -154,6 +154,70 @@ public class Issue7Tests
         Assert.Equal(2, Object.FindObjectsOfType<Mine>().Length);
     }
 
+    // A monster of the first kind that stands still at (x, 0, z).
+    static AI_Enemy StillMonster(Player player, float x, float z)
+    {
+        var monster = ((GameObject)Object.Instantiate(StaticBaseInformation.instance.monsters[0].prefabMonster, new Vector3(x, 0, z), Quaternion.identity)).GetComponentInChildren<AI_Enemy>();
+        player.Do("wait 0.1");
+        monster.enabled = false;
+        return monster;
+    }
+
+    [Fact]
+    public void TheDroneHitsOnlyWhatIsInRangeAndPatrolsAgainOnceItsTargetIsGone()
+    {
+        // Outside a battle too, a drone flies to its tower's patrol point.
+        var player = Game.Start();
+        new GameObject("MainTower") { tag = "MainTower" }.AddComponent<DefenderObject>();
+        var drone = ((GameObject)Object.Instantiate(StaticBaseInformation.GetDefenceSystemPrefab(DefenderObject.DefendSystem.drone))).GetComponent<DronController>();
+        player.Do("wait 2");
+        Assert.True(Vector3.Distance(new Vector3(2, 3, 2), drone.transform.position) < 0.5f);
+
+        player = Battle("DefendSystemDrone");
+        player.Do("tap MainTower");
+        player.Do("click Drone");
+        player.Do("click Drone");
+        drone = Object.FindObjectOfType<DronController>();
+        var monster = StillMonster(player, 3, 0);
+        for (int i = 0; i < 100 && drone.State != DronController.DronState.Attack; i++)
+            player.Do("wait 0.1");
+        player.Do("wait 3");
+        Assert.True(monster.damageReceiver.HP < monster.damageReceiver.startHP);
+
+        // Out of its range the drone flies toward the monster and no longer hits it.
+        monster.root.position = new Vector3(-16, 0, 8);
+        player.Do("wait 1");
+        float hp = monster.damageReceiver.HP;
+        player.Do("wait 2");
+        Assert.Equal(DronController.DronState.FlyToAttack, drone.State);
+        Assert.Equal(hp, monster.damageReceiver.HP);
+
+        Object.Destroy(monster.root.gameObject);
+        player.Do("wait 1");
+        Assert.NotEqual(DronController.DronState.FlyToAttack, drone.State);
+    }
+
+    [Fact]
+    public void MinesStandApartHoweverManyAndAnUpgradeWidensTheirReach()
+    {
+        var player = Battle("DefendSystemMine");
+        // Two routes give two points; a copy of one makes up the third and is pushed apart too.
+        var points = new MinesPositionsGenerator().GetPointsForSpawnMines(0.5f, 2, 6, 3);
+        Assert.Equal(3, points.Count);
+        Assert.All(points, p => Assert.Single(points, q => Vector3.Distance(p, q) < 1.99f));
+
+        player.Do("tap MainTower");
+        player.Do("click Mines");
+        player.Do("click Mines");
+        player.Do("wait 1");
+        Profile.donateMoney = 60;
+        Assert.Equal(DefenderObject.DefendSystemActionResult.success, DefenderObject.TryUpgrade(DefenderObject.DefendSystem.mines));
+        // The second level reaches 9 from the tower, the first only 8.
+        StillMonster(player, 0, -8.5f);
+        player.Do("wait 1");
+        Assert.Contains(Object.FindObjectsOfType<Mine>(), m => m.CachedAttackAnimator.GetBool(Mine.AttackAnimationKey));
+    }
+
     // The monsters on the field and their health.
     static System.Collections.Generic.Dictionary<AI_Enemy, float> Enemies()
         => AI_Enemy.listEnemyInScene.Values.ToDictionary(e => e, e => e.damageReceiver.HP);
