@@ -48,10 +48,10 @@ public class BasePodMenuMediator : BaseBuildingMenuMediator
         // и текущим уровнем, т.е. например уровень башни = 1, цена обновления будет равна разнице между ценой [2] и [1] уровнем           
         int i = level - 1;        
         if (i < 0) { i = 0; }
-        if (level >= tI.Count()) { i = tI.Count() - 1; }
+        if (level >= tI.Count()) { i = level = tI.Count() - 1; }
 
         // Upgrade cost is the difference between cumulative prices, e.g. level 1 priced 100 and
-        // level 2 priced 250 gives 150 to reach level 2.
+        // level 2 priced 250 gives 150 to reach level 2; past the last level it is 0.
         return tI[(byte)level].EnergyCost - tI[(byte)i].EnergyCost;
     }
 

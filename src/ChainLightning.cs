@@ -40,6 +40,7 @@ public class ChainLightning : MonoBehaviour {
 					}
 					countTargets--;
 					target = FindNearestTarget(target);
+					if (countTargets == 0) Destroy (gameObject);
 				} else {
 					Destroy (gameObject);
 				}

@@ -73,8 +73,8 @@ public class I_Projectile : MonoBehaviour {
 			}
 			transform.position+=dirPos;
 			// The hit radius is one frame's travel distance, so a fast projectile cannot overshoot
-			// its target without hitting.
-			if(Vector3.Distance(transform.position,target.transform.position) < distanceForUse){
+			// its target without hitting. An arcing hit above may have left no next target.
+			if(target != null && Vector3.Distance(transform.position,target.transform.position) < distanceForUse){
 				ApplyDo();
 			}
 		}else{

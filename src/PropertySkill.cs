@@ -226,7 +226,7 @@ public class PropertySkill : MonoBehaviour
                 }
                 else
                 {
-                    Instantiate(FxImpacts, t.root.position, t.root.rotation);
+                    Instantiate(FxImpacts, t.transform.position, t.transform.rotation);
                 }
             }
         }
@@ -284,8 +284,8 @@ public class PropertySkill : MonoBehaviour
         {
             if (t == null) continue;
 
-            // Unlike the enemy path, falloff applies here even when a tower target is passed.
-            if (applyEveryTarget == false && isRadiusAllTargets == false)
+            // As on the enemy path, falloff applies only to area buffs with no explicit target.
+            if (applyEveryTarget == false && towerTarget == null && isRadiusAllTargets == false)
                 power = DigMetods.Upend(Vector3.Distance(t.transform.position, transform.position) / radius_);
 
             // Наложение бафа

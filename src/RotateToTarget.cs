@@ -46,7 +46,7 @@ public class RotateToTarget : MonoBehaviour
         else
             newRotation.z = this.transform.localEulerAngles.z;
 
-        // Only the local Y angle is kept, so the object turns about the vertical axis alone.
-        this.transform.localEulerAngles = new Vector3(0, this.transform.localEulerAngles.y, 0);
+        // Each frozen axis is set to 0; the others keep the look-at angle.
+        this.transform.localEulerAngles = newRotation;
     }
 }

@@ -226,6 +226,46 @@ public class Issue6Tests
     }
 
     [Fact]
+    public void AnArcingShotABuffGivenItsTowerAndATurningPartDoWhatTheyAreSet()
+    {
+        var player = Battle();
+        // An arcing shot that could jump on but finds no next monster ends without an error.
+        var far = Monster(0, 10, -8);
+        player.Do("wait 0.1");
+        var shot = new GameObject("shot");
+        shot.AddComponent<PropertySkill>().radius = 0;
+        var bullet = shot.AddComponent<I_Projectile>();
+        bullet.isParabolicMovement = true;
+        bullet.countTargets = 2;
+        bullet.SetTarget(far);
+        player.Do("wait 4");
+        Assert.True(far.damageReceiver.HP < far.damageReceiver.startHP);
+        Assert.DoesNotContain("NullReferenceException", Game.Log.ToString());
+
+        // A buff with no radius given its tower buffs it in full.
+        Pod("Pod1").Build(TowerType.lazer);
+        player.Do("wait 0.1");
+        var buff = new GameObject("buff").AddComponent<PropertySkill>();
+        buff.radius = 0;
+        var setting = new AbilitiesSetting();
+        setting[Abilities.Baff] = new Ability(5, 50);
+        buff.SetAbilitySettings(setting);
+        buff.ApplyBaffImpacts(Pod("Pod1").nowTowerStay.GetComponentInChildren<AI_Tower>());
+        var ameba = Monster(0, -3, 0);
+        player.Do("wait 0.1");
+        Assert.Equal(85f, ameba.damageReceiver.HP, 3);
+
+        // A part turned to its target keeps the angles whose axes are not frozen.
+        var part = new GameObject("part").AddComponent<RotateToTarget>();
+        part.target = new GameObject("target").transform;
+        part.target.position = new Vector3(3, 3 * Mathf.Sqrt(2), 3);
+        part.isFreezY = true;
+        player.Do("wait 0.1");
+        Assert.Equal(315f, part.transform.localEulerAngles.x, 2);
+        Assert.Equal(0f, part.transform.localEulerAngles.y, 2);
+    }
+
+    [Fact]
     public void AnAreaHitIsCutByDefenceAndLowersIt()
     {
         var player = Battle();
