@@ -147,7 +147,7 @@ public class BuildingArea : MonoBehaviour
         return OperationResult.success;
     }
 
-    private void Start()
+    private void OnEnable()
     {
         if (pointBuildTower == null)
             pointBuildTower = GetComponent<Transform>(); 
@@ -220,8 +220,8 @@ public class BuildingArea : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribes from the static tap event, so a disabled spot no longer reacts. The
-    /// subscription is made in Start, which runs only once.
+    /// Unsubscribes from the static tap event, so a disabled spot no longer reacts until OnEnable
+    /// subscribes it again.
     /// </summary>
     private void OnDisable()
     {

@@ -330,11 +330,11 @@ public class DefenderObject : MonoBehaviour
 
 	private void PlaySound()
 	{
-		// StopCoroutine given a new enumerator does not stop the one already running, so an
-		// earlier timer may mute the sound before soundTime has passed.
-		StopCoroutine(PlaySoundCor());
+		// The earlier timer is stopped by name, so the sound is muted soundTime after the latest
+		// hit.
+		StopCoroutine("PlaySoundCor");
 		sound.mute = false;
-		StartCoroutine(PlaySoundCor());
+		StartCoroutine("PlaySoundCor");
 	}
 
 	private System.Collections.IEnumerator PlaySoundCor()

@@ -10,7 +10,7 @@ public class MainTowerDefenceController : MonoBehaviour
 
     private TowerMenuMediator currentMediator;
 
-    private void Start()
+    private void OnEnable()
     {
         MouseClickEvent.Tapped += OnTapped;
     }

@@ -101,7 +101,7 @@ public class ShieldMainTower : MonoBehaviour, IDefendSystem
     }
 
     /// <summary>
-    /// An upgrade refills the shield to the new level's full HP.
+    /// An upgrade refills the shield to the new level's full HP and full size.
     /// </summary>
     void OnUpGrade(DefenderObject.DefendSystem type, byte numberUpGRade)
     {
@@ -114,6 +114,7 @@ public class ShieldMainTower : MonoBehaviour, IDefendSystem
 
         currentHP = addHpSystemInfo[numberUpGRade].AddHp;
         additionalHP = (int)currentHP;
+        transform.localScale = new Vector3(maxScale, maxScale, maxScale);
 
         shieldAnimator.SetBool(shieldActiveTrigger, true);
     }
