@@ -496,16 +496,20 @@ namespace UnityEngine
             }
         }
 
-        // OnApplicationQuit to every behaviour, then everything is destroyed as when play mode ends.
+        // OnApplicationQuit to every behaviour, then everything is destroyed as when play mode ends:
+        // the scene first, then what was kept across loads.
         internal static void Quit()
         {
             foreach (var go in s_Objects.ToArray())
                 if (!go.m_Destroyed && go.activeInHierarchy)
                     foreach (var c in go.m_Components.ToArray())
                         if (c is Behaviour b && b.m_Awoken && !b.m_Destroyed) Send(b, "OnApplicationQuit");
-            foreach (var go in s_Objects.ToArray())
-                if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyGameObject(go);
-            ProcessDestroys();
+            foreach (var kept in new[] { false, true })
+            {
+                foreach (var go in s_Objects.ToArray())
+                    if (!go.m_Destroyed && go.m_Transform.m_Parent == null && go.m_DontDestroy == kept) DestroyGameObject(go);
+                ProcessDestroys();
+            }
             PlayerPrefs.Save();
         }
     }
