@@ -22,7 +22,7 @@ public class Issue6Tests
 
     static BuildingArea Pod(string name) => GameObject.Find(name).GetComponent<BuildingArea>();
 
-    static AI_Enemy Monster(int sbi, float x, float z) =>
+    internal static AI_Enemy Monster(int sbi, float x, float z) =>
         ((GameObject)Object.Instantiate(StaticBaseInformation.instance.monsters[sbi].prefabMonster, new Vector3(x, 0, z), Quaternion.identity)).GetComponentInChildren<AI_Enemy>();
 
     [Fact]

@@ -157,7 +157,7 @@ public class Issue7Tests
     // A monster of the first kind that stands still at (x, 0, z).
     static AI_Enemy StillMonster(Player player, float x, float z)
     {
-        var monster = ((GameObject)Object.Instantiate(StaticBaseInformation.instance.monsters[0].prefabMonster, new Vector3(x, 0, z), Quaternion.identity)).GetComponentInChildren<AI_Enemy>();
+        var monster = Issue6Tests.Monster(0, x, z);
         player.Do("wait 0.1");
         monster.enabled = false;
         return monster;
